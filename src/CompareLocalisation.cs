@@ -1,0 +1,298 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Reflection;
+
+using Xceed.Document.NET;
+using Xceed.Words.NET;
+
+namespace AetherialModEditor
+{
+    /// <summary>
+    /// Compares each localisation file under the mod root with its saved copy and exports changed
+    /// or unmatched English files as a Word document and a key list.
+    /// </summary>
+    class CompareLocalisation
+    {
+        /// <summary>
+        /// Cuts the assembly path just before the first "AetherialModEditor", so the result is the
+        /// folder that holds the tool and ends with a backslash. If the name is absent or at index
+        /// 0, the full assembly path is returned unchanged.
+        /// </summary>
+        public string GetRootFolderPath()
+        {
+            string path = System.Reflection.Assembly.GetExecutingAssembly().Location;
+            int firstIndex = path.IndexOf("AetherialModEditor");
+            if (firstIndex > 0)
+                path = path.Substring(0, firstIndex);
+            return path;
+        }
+
+        /// <summary>
+        /// Runs two passes, one for "localisation\english" and one for "localisation\replace". Each
+        /// pass has its own try block, so a failure in the first still lets the second run.
+        /// </summary>
+        public void PerformLocalisationCompare()
+        {
+            // check marks that a saved copy with the same file name was found for the current
+            // file. It is reset after every file, and the second pass reuses it.
+            bool check = false;
+            // check2 is true when there are no saved copies at all. Then every English file is
+            // exported without comparison.
+            bool check2 = false;
+            bool check3 = false;
+            string path = GetRootFolderPath();
+
+            try {
+                // CreateDirectory does nothing when the folder already exists, so these calls are
+                // safe to repeat on every run. They make sure the later writes have somewhere to
+                // go.
+                DirectoryInfo temLoc = Directory.CreateDirectory(path + @"#CDev\localisation\LocalisationDoc\FR");
+                DirectoryInfo temLoc2 = Directory.CreateDirectory(path + @"#CDev\localisation\LocalisationDoc\DE");
+                DirectoryInfo temLoc3 = Directory.CreateDirectory(path + @"#CDev\localisation\LocalisationDoc\ES");
+                DirectoryInfo temLoc4 = Directory.CreateDirectory(path + @"#CDev\localisation\LocalisationDoc\replace");
+                DirectoryInfo temLoc5 = Directory.CreateDirectory(path + @"#CDev\localisation\#locdata\replace");
+                DirectoryInfo temLoc6 = Directory.CreateDirectory(path + @"#CDev\localisation\OldLocFolder\english");
+                DirectoryInfo temLoc7 = Directory.CreateDirectory(path + @"#CDev\localisation\OldLocFolder\replace");
+
+                File.AppendAllText(path + @"\#CDev\logs\error.log", "[" + DateTime.Now.ToString("h:mm:ss") + "] Starting to Compare Localisation!" + Environment.NewLine);
+
+                string[] oldLoc = Directory.GetFiles(path + @"localisation\english");
+                string[] oldLocFolder = Directory.GetFiles(path + @"#CDev\localisation\OldLocFolder\english");
+
+                // An empty saved folder means this is the first run. Every current file must then
+                // count as new.
+                if (Directory.GetFiles(path + @"#CDev\localisation\OldLocFolder\english").Length == 0)
+                {
+                    check2 = true;
+                }
+
+                foreach (var newLoc in oldLoc)
+                {
+                    foreach (var OLLFile in oldLocFolder)
+                    {
+                        string[] oldLocSplit = newLoc.Split('\\');
+                        string[] OLLSplit = OLLFile.Split('\\');
+
+                        // Files are matched by their last path segment only, so the saved copy
+                        // must keep the exact file name.
+                        if (oldLocSplit[oldLocSplit.Length - 1] == OLLSplit[OLLSplit.Length - 1] && !check2)
+                        {
+                            File.AppendAllText(path + @"\#CDev\logs\error.log", "[" + DateTime.Now.ToString("h:mm:ss") + "] Comparing Identical Files:" + newLoc + Environment.NewLine);
+
+                            string[] temData1 = File.ReadAllLines(newLoc);
+                            string[] temData2 = File.ReadAllLines(OLLFile);
+
+                            // The loop runs over the current file's length. If the saved copy has
+                            // fewer lines, temData2[i] throws and the outer catch ends the whole
+                            // English pass. If the saved copy has extra lines at the end, they are
+                            // not seen.
+                            for (int i = 0; i < temData1.Length; i++)
+                            {
+                                if (temData1[i] != temData2[i])
+                                {
+                                    string[] fileName = newLoc.Split('\\');
+                                    string[] data = File.ReadAllLines(newLoc);
+
+                                    // Only files whose name contains "english" are exported. A
+                                    // changed file with any other name is still marked as matched,
+                                    // so it is also skipped by the block below.
+                                    if (Regex.IsMatch(fileName[fileName.Length - 1], "english"))
+                                    {
+                                        string temPath = path + @"\#CDev\localisation\LocalisationDoc\" + fileName[fileName.Length - 1].Replace(".yml", "") + ".docx";
+
+                                        // DocX.Create overwrites any existing document at this
+                                        // path, so each run replaces the earlier export.
+                                        DocX temDoc = DocX.Create(temPath, DocumentTypes.Document);
+                                        foreach (var line in data)
+                                        {
+                                            temDoc.InsertParagraph(line);
+                                        }
+
+                                        temDoc.Save();
+
+                                        using (StreamWriter writer = File.CreateText(path + @"\#CDev\localisation\#locdata\" + fileName[fileName.Length - 1]))
+                                        {
+                                            foreach (var line in data)
+                                            {
+                                                // The text before the first colon is written as the
+                                                // key. Lines whose key part is empty, one or two
+                                                // spaces, or a single tab are dropped. Other
+                                                // whitespace-only keys, such as three spaces, are
+                                                // still written.
+                                                string[] locid = line.Split(':');
+                                                if (locid[0] != " " && locid[0] != "" && locid[0] != "  " && locid[0] != "\t")
+                                                {
+                                                    writer.Write(locid[0] + "\n");
+                                                }
+                                            }
+                                        }
+
+                                        // Stops at the first differing line, so each changed file
+                                        // is exported once.
+                                        break;
+                                    }
+                                }
+                            }
+
+                            check = true;
+                            break;
+                        }
+                    }
+
+                    // Runs when no same-named saved copy exists, or on a first run. This exports
+                    // the file in full.
+                    if (!check || check2)
+                    {
+                        string[] fileName = newLoc.Split('\\');
+                        string[] data = File.ReadAllLines(newLoc);
+
+                        if (Regex.IsMatch(fileName[fileName.Length - 1], "english"))
+                        {
+                            string temPath = path + @"\#CDev\localisation\LocalisationDoc\" + fileName[fileName.Length - 1].Replace(".yml", "") + ".docx";
+
+                            DocX temDoc = DocX.Create(temPath, DocumentTypes.Document);
+
+                            foreach (var line in data)
+                            {
+                                temDoc.InsertParagraph(line);
+                            }
+
+                            temDoc.Save();
+
+                            using (StreamWriter writer = File.CreateText(path + @"\#CDev\localisation\#locdata\" + fileName[fileName.Length - 1]))
+                            {
+                                foreach (var line in data)
+                                {
+                                    string[] locid = line.Split(':');
+                                    if(locid[0] != " " && locid[0] != "" && locid[0] != "  " && locid[0] != "\t")
+                                    {
+                                        writer.Write(locid[0] + "\n");
+                                    }
+                                }
+                            }
+                        }
+                    }
+
+                    check = false;
+                }
+            }
+            catch(Exception e)
+            {
+                File.AppendAllText(path + @"\#CDev\logs\error.log", "[" + DateTime.Now.ToString("h:mm:ss") + "] " + e + Environment.NewLine);
+            }
+
+            // Repeats the English pass for the replace folders. Here the name filter is
+            // "_l_english" and the outputs go to the replace subfolders.
+            try
+            {
+                if (Directory.GetFiles(path + @"#CDev\localisation\OldLocFolder\replace").Length == 0)
+                {
+                    check3 = true;
+                }
+
+                File.AppendAllText(path + @"\#CDev\logs\error.log", "[" + DateTime.Now.ToString("h:mm:ss") + "] Starting to Compare Replaced Localisation!" + Environment.NewLine);
+
+                string[] oldLoc = Directory.GetFiles(path + @"localisation\replace");
+                string[] oldLocFolder = Directory.GetFiles(path + @"#CDev\localisation\OldLocFolder\replace");
+
+                foreach (var newLoc in oldLoc)
+                {
+                    foreach (var OLLFile in oldLocFolder)
+                    {
+                        string[] oldLocSplit = newLoc.Split('\\');
+                        string[] OLLSplit = OLLFile.Split('\\');
+
+                        // check3 plays the role of check2 for the replace pass.
+                        if (oldLocSplit[oldLocSplit.Length - 1] == OLLSplit[OLLSplit.Length - 1] && !check3)
+                        {
+                            File.AppendAllText(path + @"\#CDev\logs\error.log", "[" + DateTime.Now.ToString("h:mm:ss") + "] Comparing Identical Files:" + newLoc + Environment.NewLine);
+
+                            string[] temData1 = File.ReadAllLines(newLoc);
+                            string[] temData2 = File.ReadAllLines(OLLFile);
+
+                            for (int i = 0; i < temData1.Length; i++)
+                            {
+                                if (temData1[i] != temData2[i])
+                                {
+                                    string[] fileName = newLoc.Split('\\');
+                                    string[] data = File.ReadAllLines(newLoc);
+
+                                    if (Regex.IsMatch(fileName[fileName.Length - 1], "_l_english"))
+                                    {
+                                        File.AppendAllText(path + @"\#CDev\logs\error.log", "[" + DateTime.Now.ToString("h:mm:ss") + fileName[fileName.Length - 1] + Environment.NewLine);
+
+                                        string temPath = path + @"\#CDev\localisation\LocalisationDoc\replace\" + fileName[fileName.Length - 1].Replace(".yml", "") + ".docx";
+
+                                        DocX temDoc = DocX.Create(temPath, DocumentTypes.Document);
+                                        foreach (var line in data)
+                                        {
+                                            temDoc.InsertParagraph(line);
+                                        }
+
+                                        temDoc.Save();
+                                        using (StreamWriter writer = File.CreateText(path + @"\#CDev\localisation\#locdata\replace\" + fileName[fileName.Length - 1]))
+                                        {
+                                            foreach (var line in data)
+                                            {
+                                                string[] locid = line.Split(':');
+                                                if (locid[0] != " " && locid[0] != "" && locid[0] != "  " && locid[0] != "\t")
+                                                {
+                                                    writer.Write(locid[0] + "\n");
+                                                }
+                                            }
+                                        }
+
+                                        break;
+                                    }
+                                }
+                            }
+
+                            check = true;
+                            break;
+                        }
+                    }
+
+                    if (!check || check3)
+                    {
+                        string[] fileName = newLoc.Split('\\');
+                        string[] data = File.ReadAllLines(newLoc);
+
+                        if (Regex.IsMatch(fileName[fileName.Length - 1], "_l_english"))
+                        {
+                            string temPath = path + @"\#CDev\localisation\LocalisationDoc\replace\" + fileName[fileName.Length - 1].Replace(".yml", "") + ".docx";
+
+                            DocX temDoc = DocX.Create(temPath, DocumentTypes.Document);
+
+                            foreach (var line in data)
+                            {
+                                temDoc.InsertParagraph(line);
+                            }
+
+                            temDoc.Save();
+
+                            using (StreamWriter writer = File.CreateText(path + @"\#CDev\localisation\#locdata\replace\" + fileName[fileName.Length - 1]))
+                            {
+                                foreach (var line in data)
+                                {
+                                    string[] locid = line.Split(':');
+                                    if (locid[0] != " " && locid[0] != "" && locid[0] != "  " && locid[0] != "\t")
+                                    {
+                                        writer.Write(locid[0] + "\n");
+                                    }
+                                }
+                            }
+                        }
+                    }
+
+                    check = false;
+                }
+
+            }
+            catch (Exception e)
+            {
+                File.AppendAllText(path + @"\#CDev\logs\error.log", "[" + DateTime.Now.ToString("h:mm:ss") + "] " + e + Environment.NewLine);
+            }
+        }
+    }
+}

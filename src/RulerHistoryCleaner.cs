@@ -1,0 +1,138 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Windows;
+
+namespace AetherialModEditor
+{
+    /// <summary>
+    /// Removes ruler, consort, heir and dated blocks from the history files and writes the result
+    /// to RHG\output.
+    /// </summary>
+    class RulerHistoryCleaner
+    {
+
+        public string GetRootFolderPath()
+        {
+            // Obtain the assembly (EXE) location
+            string assemblyLocation = Assembly.GetExecutingAssembly().Location;
+
+            // Find the position of the folder name "AetherialModEditor"
+            int folderNamePosition = assemblyLocation.IndexOf("AetherialModEditor");
+
+            // Extract the portion of the string up to the position of "AetherialModEditor"
+            // to get the root folder above it
+            if (folderNamePosition > 0)
+            {
+                assemblyLocation = assemblyLocation.Substring(0, folderNamePosition);
+            }
+
+            // Return the path of where the EXE is located
+            return assemblyLocation;
+        }
+
+        /// <summary>
+        /// This runs in two passes. The first pass drops monarch, queen and heir blocks. The second
+        /// pass rewrites each output file in place without its dated blocks.
+        /// </summary>
+        public void PerformRulerHistoryClearing()
+        {
+            string rootPath = GetRootFolderPath();
+            // Not reset between files, so a block still open at the end of one file carries into
+            // the next.
+            bool deathStarted = false;
+
+            // Run main bit of program
+            try
+            {
+                // History cleaning
+                string[] files = Directory.GetFiles(rootPath + "#JalvaTor\\RHG\\history");
+
+                foreach (string file_path in files)
+                {
+                    string[] allLines = System.IO.File.ReadAllLines(file_path);
+                    string[] path_parts = file_path.Split('\\');
+
+                    using (StreamWriter sw = System.IO.File.CreateText(rootPath + "#JalvaTor\\RHG\\output\\" + path_parts[path_parts.Length - 1]))
+                    {
+                        for (int i = 0; i < allLines.Length; i++)
+                        {
+                            if (!deathStarted)
+                            {
+                                // Substring matches. A line that contains any of these openers
+                                // starts skipping, and the opener line itself is not written.
+                                if (!Regex.IsMatch(allLines[i], "monarch = {") && !Regex.IsMatch(allLines[i], "queen = {") && !Regex.IsMatch(allLines[i], "heir = {"))
+                                {
+                                    sw.WriteLine(allLines[i]);
+                                }
+                                else
+                                {
+                                    // Start of a ruler block, don't write it
+                                    deathStarted = true;
+                                }
+                            }
+                            else
+                            {
+                                // The block ends at the first line containing "}", and that line
+                                // is dropped as well. A nested brace ends the skip early.
+                                if (Regex.IsMatch(allLines[i], "}"))
+                                {
+                                    // The ruler block has ended
+                                    deathStarted = false;
+                                }
+                            }
+                        }
+                    }
+                }
+
+
+                // Put File Names into array
+                string[] newFilesInput = Directory.GetFiles(rootPath + "#JalvaTor\\RHG\\output");
+
+                foreach (string new_file_path in newFilesInput)
+                {
+                    // Create lines for all lines
+
+                    string[] allNewLines = System.IO.File.ReadAllLines(new_file_path);
+                    string[] path_parts = new_file_path.Split('\\');
+
+                    // Delete old file
+                    System.IO.File.Delete(new_file_path);
+
+                    // Start process
+                    using (StreamWriter sw = System.IO.File.CreateText(rootPath + "#JalvaTor\\RHG\\output\\" + path_parts[path_parts.Length - 1]))
+                    {
+                        for (int i = 0; i < allNewLines.Length; i++)
+                        {
+                            // Find rulers
+                            if (Regex.IsMatch(allNewLines[i], @"^\d[1-9]"))
+                            {
+                                // Skips through the first line that contains "}". That line is
+                                // also dropped, because the for loop advances past it. If no such
+                                // line follows, the index runs past the end and the catch ends the
+                                // run.
+                                while (!Regex.IsMatch(allNewLines[i], @"}"))
+                                {
+                                    // Move forward by one lines to delete it
+                                    i++;
+                                }
+                            }
+                            else
+                            {
+                                sw.WriteLine(allNewLines[i]);
+                            }
+                        }
+
+                    }
+                }
+            }
+            catch (Exception Error)
+            {
+                string errorLog = rootPath + "\\#JalvaTor\\logs\\error.log";
+                // A failure stops all remaining files. Files already written stay in output.
+                System.IO.File.AppendAllText(errorLog, "[" + DateTime.Now.ToString("h:mm:ss") + "] " + Error + Environment.NewLine);
+            }
+        }
+    }
+}
