@@ -71,8 +71,8 @@ namespace AetherialModEditor
                 {
                     foreach (var OLLFile in oldLocFolder)
                     {
-                        string[] oldLocSplit = newLoc.Split('\\');
-                        string[] OLLSplit = OLLFile.Split('\\');
+                        string[] oldLocSplit = newLoc.Split('\\', '/');
+                        string[] OLLSplit = OLLFile.Split('\\', '/');
 
                         // Files are matched by their last path segment only, so the saved copy
                         // must keep the exact file name.
@@ -91,7 +91,7 @@ namespace AetherialModEditor
                             {
                                 if (temData1[i] != temData2[i])
                                 {
-                                    string[] fileName = newLoc.Split('\\');
+                                    string[] fileName = newLoc.Split('\\', '/');
                                     string[] data = File.ReadAllLines(newLoc);
 
                                     // Only files whose name contains "english" are exported. A
@@ -144,7 +144,7 @@ namespace AetherialModEditor
                     // the file in full.
                     if (!check || check2)
                     {
-                        string[] fileName = newLoc.Split('\\');
+                        string[] fileName = newLoc.Split('\\', '/');
                         string[] data = File.ReadAllLines(newLoc);
 
                         if (Regex.IsMatch(fileName[fileName.Length - 1], "english"))
@@ -200,8 +200,8 @@ namespace AetherialModEditor
                 {
                     foreach (var OLLFile in oldLocFolder)
                     {
-                        string[] oldLocSplit = newLoc.Split('\\');
-                        string[] OLLSplit = OLLFile.Split('\\');
+                        string[] oldLocSplit = newLoc.Split('\\', '/');
+                        string[] OLLSplit = OLLFile.Split('\\', '/');
 
                         // check3 plays the role of check2 for the replace pass.
                         if (oldLocSplit[oldLocSplit.Length - 1] == OLLSplit[OLLSplit.Length - 1] && !check3)
@@ -215,7 +215,7 @@ namespace AetherialModEditor
                             {
                                 if (temData1[i] != temData2[i])
                                 {
-                                    string[] fileName = newLoc.Split('\\');
+                                    string[] fileName = newLoc.Split('\\', '/');
                                     string[] data = File.ReadAllLines(newLoc);
 
                                     if (Regex.IsMatch(fileName[fileName.Length - 1], "_l_english"))
@@ -255,7 +255,7 @@ namespace AetherialModEditor
 
                     if (!check || check3)
                     {
-                        string[] fileName = newLoc.Split('\\');
+                        string[] fileName = newLoc.Split('\\', '/');
                         string[] data = File.ReadAllLines(newLoc);
 
                         if (Regex.IsMatch(fileName[fileName.Length - 1], "_l_english"))

@@ -42,41 +42,41 @@ namespace AetherialModEditor
             // Set variables
             string inputDir = "english";
             // Set again for every matched pair.
-            string outputDir = "\\#JalvaTor\\localisation\\";
+            string outputDir = "\\#CDev\\localisation\\";
 
             // Get root folder path
             string rootPath = GetRootFolderPath();
 
             // Log our activities to the logfile.
-            string logfilePath = rootPath + "\\#JalvaTor\\logs\\error.log";
+            string logfilePath = rootPath + "\\#CDev\\logs\\error.log";
             // This message is logged once per run, whatever languages are processed.
             System.IO.File.AppendAllText(logfilePath, "[" + DateTime.Now.ToString("h:mm:ss") + "] Creating French Localisation!" + Environment.NewLine);
 
             // Get Docx file(s)
-            string[] docxFile = Directory.GetFiles(rootPath + "#JalvaTor\\localisation\\LocalisationDoc\\FR");
-            string[] docxFile2 = Directory.GetFiles(rootPath + "#JalvaTor\\localisation\\LocalisationDoc\\DE");
-            string[] docxFile3 = Directory.GetFiles(rootPath + "#JalvaTor\\localisation\\LocalisationDoc\\ES");
-            string[] docxFile4 = Directory.GetFiles(rootPath + "#JalvaTor\\localisation\\LocalisationDoc\\replace");
+            string[] docxFile = Directory.GetFiles(rootPath + "#CDev\\localisation\\LocalisationDoc\\FR");
+            string[] docxFile2 = Directory.GetFiles(rootPath + "#CDev\\localisation\\LocalisationDoc\\DE");
+            string[] docxFile3 = Directory.GetFiles(rootPath + "#CDev\\localisation\\LocalisationDoc\\ES");
+            string[] docxFile4 = Directory.GetFiles(rootPath + "#CDev\\localisation\\LocalisationDoc\\replace");
             // Files are processed in the order FR, DE, ES, then replace.
             docxFile = docxFile.Concat(docxFile2).ToArray();
             docxFile = docxFile.Concat(docxFile3).ToArray();
             docxFile = docxFile.Concat(docxFile4).ToArray();
 
             // Get English Loc File(s)
-            string[] locFile = Directory.GetFiles(rootPath + "#JalvaTor\\localisation\\#locdata");
-            string[] locFile2 = Directory.GetFiles(rootPath + "#JalvaTor\\localisation\\#locdata\\replace");
+            string[] locFile = Directory.GetFiles(rootPath + "#CDev\\localisation\\#locdata");
+            string[] locFile2 = Directory.GetFiles(rootPath + "#CDev\\localisation\\#locdata\\replace");
             locFile = locFile.Concat(locFile2).ToArray();
 
             // Step through each Docx file
             foreach (string file_path in docxFile)
             {
-                string[] path_parts = file_path.Split('\\');
+                string[] path_parts = file_path.Split('\\', '/');
 
                 // Compare Docx files to ensure they're same as the loc files.
                 foreach (string file_path2 in locFile)
                 {
                     // Split it up.
-                    string[] path_parts2 = file_path2.Split('\\');
+                    string[] path_parts2 = file_path2.Split('\\', '/');
 
                     // Pairs files by base name, so "events_l_english.en.fr.docx" matches
                     // "events_l_english.yml". Every loc file is checked, including both folders.
@@ -103,18 +103,18 @@ namespace AetherialModEditor
                         {
                             // The doubled backslash makes the regex match a literal "\" before
                             // "replace".
-                            outputDir = "\\#JalvaTor\\localisation\\replace\\";
+                            outputDir = "\\#CDev\\localisation\\replace\\";
                         }
                         else
                         {
-                            outputDir = "\\#JalvaTor\\localisation\\";
+                            outputDir = "\\#CDev\\localisation\\";
                         }
 
                         // Read input English data
                         string[] myLocale = System.IO.File.ReadAllLines(file_path2);
 
                         // Export a tempoutput.txt
-                        using (StreamWriter sw = System.IO.File.CreateText(rootPath + "#JalvaTor\\localisation\\tempoutput.txt"))
+                        using (StreamWriter sw = System.IO.File.CreateText(rootPath + "#CDev\\localisation\\tempoutput.txt"))
                         {
                         }
 
@@ -138,20 +138,20 @@ namespace AetherialModEditor
                                     string outputlefranc = paragraph.InnerText;
 
                                     // Write new paragraphs to separate lines
-                                    System.IO.File.AppendAllText(rootPath + "#JalvaTor\\localisation\\tempoutput.txt", outputlefranc.Replace(":0", ":").Replace("«", "\"").Replace("»", "\"").Replace("”", "\"").Replace("“", "\"").Replace("\".", ".\"") + "\n");
+                                    System.IO.File.AppendAllText(rootPath + "#CDev\\localisation\\tempoutput.txt", outputlefranc.Replace(":0", ":").Replace("«", "\"").Replace("»", "\"").Replace("”", "\"").Replace("“", "\"").Replace("\".", ".\"") + "\n");
                                 }
                             }
                         }
 
 
                         // Create array for output
-                        string[] myLocale3 = System.IO.File.ReadAllLines(rootPath + "#JalvaTor\\localisation\\tempoutput.txt");
+                        string[] myLocale3 = System.IO.File.ReadAllLines(rootPath + "#CDev\\localisation\\tempoutput.txt");
 
                         // Delete temp txt
-                        System.IO.File.Delete(rootPath + "#JalvaTor\\localisation\\tempoutput.txt");
+                        System.IO.File.Delete(rootPath + "#CDev\\localisation\\tempoutput.txt");
 
                         // Recreate file with replaced statements
-                        using (StreamWriter sw = System.IO.File.CreateText(rootPath + "#JalvaTor\\localisation\\tempoutput.txt"))
+                        using (StreamWriter sw = System.IO.File.CreateText(rootPath + "#CDev\\localisation\\tempoutput.txt"))
                         {
                             // Loop through output lines
                             foreach (string line in myLocale3)
@@ -205,7 +205,7 @@ namespace AetherialModEditor
                         }
 
                         // Create array for other output
-                        string[] myLocale2 = System.IO.File.ReadAllLines(rootPath + "#JalvaTor\\localisation\\tempoutput.txt");
+                        string[] myLocale2 = System.IO.File.ReadAllLines(rootPath + "#CDev\\localisation\\tempoutput.txt");
 
                         // Create Results text file
                         using (StreamWriter sw = System.IO.File.CreateText(rootPath + outputDir + path_parts2[path_parts2.Length - 1].Replace("english", inputDir)))
@@ -247,7 +247,7 @@ namespace AetherialModEditor
                     }
                 }
                 // Delete Final Temp File
-                System.IO.File.Delete(rootPath + "#JalvaTor\\localisation\\tempoutput.txt");
+                System.IO.File.Delete(rootPath + "#CDev\\localisation\\tempoutput.txt");
             }
         }
     }

@@ -70,7 +70,7 @@ namespace AetherialModEditor
                                 string[] badstrings = { "@", ",", ";", "'", @"""", "id =", "title =", "desc =", "picture =", "has_dlc =" };
                                 // The File column is the event file name with the "events\" prefix
                                 // and ".txt" removed.
-                                id = file.Replace(path + @"events\", "");
+                                id = Path.GetFileName(file);
                                 id = id.Replace(".txt", "");
                                 rawEvent.Add(id);
                                 data = eventData[i+1].Replace("#", "");

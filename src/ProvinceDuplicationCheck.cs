@@ -52,7 +52,7 @@ namespace AetherialModEditor
                 foreach (string file_path in provFiles)
                 {
                     // Set up
-                    string[] path_parts = file_path.Split('\\');
+                    string[] path_parts = file_path.Split('\\', '/');
                     // The file name is the last segment of the path. The text before its first
                     // space is taken as the province number, so "12 - Roma.txt" gives "12".
                     string inode = path_parts[path_parts.Length - 1];
@@ -77,7 +77,7 @@ namespace AetherialModEditor
                 }
 
                 // Start info parsing
-                using (StreamWriter sw = System.IO.File.CreateText(rootPath + "\\#JalvaTor\\logs\\provduplication.log"))
+                using (StreamWriter sw = System.IO.File.CreateText(rootPath + "\\#CDev\\logs\\provduplication.log"))
                 {
                     // Every entry is compared with every entry, itself included, after digits and
                     // hyphens are stripped. The first equal entry is skipped and each later one is
@@ -117,7 +117,7 @@ namespace AetherialModEditor
             }
             catch (Exception Error)
             {
-                string errorLog = rootPath + "\\#JalvaTor\\logs\\error.log";
+                string errorLog = rootPath + "\\#CDev\\logs\\error.log";
                 // Any failure stops the run and appends the exception with a 12-hour time stamp.
                 // The log file may already hold partial output.
                 System.IO.File.AppendAllText(errorLog, "[" + DateTime.Now.ToString("h:mm:ss") + "] " + Error + Environment.NewLine);

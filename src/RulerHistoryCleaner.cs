@@ -47,14 +47,14 @@ namespace AetherialModEditor
             try
             {
                 // History cleaning
-                string[] files = Directory.GetFiles(rootPath + "#JalvaTor\\RHG\\history");
+                string[] files = Directory.GetFiles(rootPath + "#CDev\\RHG\\history");
 
                 foreach (string file_path in files)
                 {
                     string[] allLines = System.IO.File.ReadAllLines(file_path);
-                    string[] path_parts = file_path.Split('\\');
+                    string[] path_parts = file_path.Split('\\', '/');
 
-                    using (StreamWriter sw = System.IO.File.CreateText(rootPath + "#JalvaTor\\RHG\\output\\" + path_parts[path_parts.Length - 1]))
+                    using (StreamWriter sw = System.IO.File.CreateText(rootPath + "#CDev\\RHG\\output\\" + path_parts[path_parts.Length - 1]))
                     {
                         for (int i = 0; i < allLines.Length; i++)
                         {
@@ -88,20 +88,20 @@ namespace AetherialModEditor
 
 
                 // Put File Names into array
-                string[] newFilesInput = Directory.GetFiles(rootPath + "#JalvaTor\\RHG\\output");
+                string[] newFilesInput = Directory.GetFiles(rootPath + "#CDev\\RHG\\output");
 
                 foreach (string new_file_path in newFilesInput)
                 {
                     // Create lines for all lines
 
                     string[] allNewLines = System.IO.File.ReadAllLines(new_file_path);
-                    string[] path_parts = new_file_path.Split('\\');
+                    string[] path_parts = new_file_path.Split('\\', '/');
 
                     // Delete old file
                     System.IO.File.Delete(new_file_path);
 
                     // Start process
-                    using (StreamWriter sw = System.IO.File.CreateText(rootPath + "#JalvaTor\\RHG\\output\\" + path_parts[path_parts.Length - 1]))
+                    using (StreamWriter sw = System.IO.File.CreateText(rootPath + "#CDev\\RHG\\output\\" + path_parts[path_parts.Length - 1]))
                     {
                         for (int i = 0; i < allNewLines.Length; i++)
                         {
@@ -129,7 +129,7 @@ namespace AetherialModEditor
             }
             catch (Exception Error)
             {
-                string errorLog = rootPath + "\\#JalvaTor\\logs\\error.log";
+                string errorLog = rootPath + "\\#CDev\\logs\\error.log";
                 // A failure stops all remaining files. Files already written stay in output.
                 System.IO.File.AppendAllText(errorLog, "[" + DateTime.Now.ToString("h:mm:ss") + "] " + Error + Environment.NewLine);
             }

@@ -54,9 +54,9 @@ namespace AetherialModEditor
             try
             {
                 // Setup files
-                string[] bookmarkFiles = Directory.GetFiles(rootPath + "#JalvaTor\\RHG\\bookmarks");
+                string[] bookmarkFiles = Directory.GetFiles(rootPath + "#CDev\\RHG\\bookmarks");
                 string[] cultureFiles = Directory.GetFiles(rootPath + "common\\cultures\\");
-                string[] historyFilesInput = Directory.GetFiles(rootPath + "#JalvaTor\\RHG\\history");
+                string[] historyFilesInput = Directory.GetFiles(rootPath + "#CDev\\RHG\\history");
 
                 string[] path_parts;
                 string[] all_lines;
@@ -106,10 +106,10 @@ namespace AetherialModEditor
                 foreach (string file_path in historyFilesInput)
                 {
                     all_lines = System.IO.File.ReadAllLines(file_path);
-                    path_parts = file_path.Split('\\');
+                    path_parts = file_path.Split('\\', '/');
                     // Disposed in the finally block, so the file is closed even when generation
                     // throws.
-                    StreamWriter writer = System.IO.File.CreateText(rootPath + "#JalvaTor\\RHG\\output\\" + path_parts[path_parts.Length - 1]);
+                    StreamWriter writer = System.IO.File.CreateText(rootPath + "#CDev\\RHG\\output\\" + path_parts[path_parts.Length - 1]);
                     try
                     {
                         foreach (string line in all_lines)
@@ -579,7 +579,7 @@ namespace AetherialModEditor
             // Throw Error
             catch (Exception Error)
             {
-                string errorLog = rootPath + "\\#JalvaTor\\logs\\error.log";
+                string errorLog = rootPath + "\\#CDev\\logs\\error.log";
                 // A failure stops the remaining history files. Files already written stay in
                 // output.
                 System.IO.File.AppendAllText(errorLog, "[" + DateTime.Now.ToString("h:mm:ss") + "] " + Error + Environment.NewLine);
