@@ -68,8 +68,8 @@ namespace AetherialModEditor
                                     check4 = true; //province_event
 
                                 string[] badstrings = { "@", ",", ";", "'", @"""", "id =", "title =", "desc =", "picture =", "has_dlc =" };
-                                // The File column is the event file name with the "events\" prefix
-                                // and ".txt" removed.
+                                // The File column is the event file name without its folder and
+                                // ".txt".
                                 id = Path.GetFileName(file);
                                 id = id.Replace(".txt", "");
                                 rawEvent.Add(id);
