@@ -83,13 +83,12 @@ namespace AetherialModEditor
                             string[] temData1 = File.ReadAllLines(newLoc);
                             string[] temData2 = File.ReadAllLines(OLLFile);
 
-                            // The loop runs over the current file's length. If the saved copy has
-                            // fewer lines, temData2[i] throws and the outer catch ends the whole
-                            // English pass. If the saved copy has extra lines at the end, they are
-                            // not seen.
+                            // The loop runs over the current file's length. A line past the end
+                            // of a shorter saved copy counts as changed. If the saved copy has
+                            // extra lines at the end, they are not seen.
                             for (int i = 0; i < temData1.Length; i++)
                             {
-                                if (temData1[i] != temData2[i])
+                                if (i >= temData2.Length || temData1[i] != temData2[i])
                                 {
                                     string[] fileName = newLoc.Split('\\', '/');
                                     string[] data = File.ReadAllLines(newLoc);
@@ -213,7 +212,7 @@ namespace AetherialModEditor
 
                             for (int i = 0; i < temData1.Length; i++)
                             {
-                                if (temData1[i] != temData2[i])
+                                if (i >= temData2.Length || temData1[i] != temData2[i])
                                 {
                                     string[] fileName = newLoc.Split('\\', '/');
                                     string[] data = File.ReadAllLines(newLoc);

@@ -158,7 +158,7 @@ namespace AetherialModEditor
                             {
                                 // Wipe any unwanted characters from the end of the string.
                                 string output = Regex.Replace(line, " \"$", "?\"");
-                                output = Regex.Replace(line, ".$", ".\"");
+                                output = Regex.Replace(output, "\\.$", ".\"");
 
                                 // Replace trigger words, trimming and replace space before punctuation.
                                 output = output.Replace("??", "?").Replace("?.", "?").Replace("!.", "!");
@@ -214,7 +214,7 @@ namespace AetherialModEditor
                             sw.Write("\uFEFF");
 
                             // Create string
-                            for (int i = 0; i < myLocale.Length; i++)
+                            for (int i = 0; i < myLocale.Length && i < myLocale2.Length; i++)
                             {
                                 // Create output2
                                 string output2 = myLocale2[i].Substring(myLocale2[i].IndexOf(":") + 1);
@@ -223,8 +223,8 @@ namespace AetherialModEditor
                                 string output;
                                 // Line 0 of the English file is replaced by the header, for
                                 // example "l_french:". Each later line i takes the translated text
-                                // after the first ':' on temp line i. This fails if the temp file
-                                // has fewer lines.
+                                // after the first ':' on temp line i. English lines past the last
+                                // temp line are left out.
                                 if (i == 0)
                                 {
                                     output = "l_" + inputDir + ":";

@@ -26,8 +26,8 @@ namespace AetherialModEditor
         {
             string path = GetRootFolderPath();
             string id, type, data;
-            // These defaults are never reset between events. If a later lookup finds nothing, the
-            // text from the previous event is reused.
+            // Each lookup starts again from these defaults, so a key that is not found gives this
+            // text and not the previous event's.
             string title = "No Title is Found", desc = "No Description is Found";
             string descType;
             string picture = "No Picture", titleCustom = "No title", descCustom = "No Description";
@@ -58,7 +58,7 @@ namespace AetherialModEditor
 
                         for (int i = 0; i < eventData.Length; i++)
                         {
-                            if ((Regex.IsMatch(eventData[i], "country_event") || Regex.IsMatch(eventData[i], "province_event")) && Regex.IsMatch(eventData[i + 2], "title"))
+                            if ((Regex.IsMatch(eventData[i], "country_event") || Regex.IsMatch(eventData[i], "province_event")) && i + 2 < eventData.Length && Regex.IsMatch(eventData[i + 2], "title"))
                             {
                                 // check3 and check4 record the event type for the column added
                                 // below. Only check3 is read.
@@ -73,7 +73,12 @@ namespace AetherialModEditor
                                 id = Path.GetFileName(file);
                                 id = id.Replace(".txt", "");
                                 rawEvent.Add(id);
-                                data = eventData[i+1].Replace("#", "");
+                                // A trailing comment after the id is cut off first.
+                                data = eventData[i+1];
+                                int idComment = data.IndexOf("#", data.IndexOf("=") + 1);
+                                if (idComment > 0)
+                                    data = data.Substring(0, idComment);
+                                data = data.Replace("#", "");
                                 foreach (string s in badstrings)
                                 {
                                     data = data.Replace(s, string.Empty);
@@ -94,10 +99,10 @@ namespace AetherialModEditor
 
                                 // Scans forward from the header until the first line containing
                                 // "option". Lines i + 1 and i + 2 are therefore scanned again. If
-                                // a file has no "option" after a header, the index runs past the
-                                // end and the catch ends the whole export. The outer for loop then
-                                // continues after the option line.
-                                while (!Regex.IsMatch(eventData[i], "option"))
+                                // a file has no "option" after a header, the scan stops at the end
+                                // of the file. The outer for loop then continues after the option
+                                // line.
+                                while (i < eventData.Length && !Regex.IsMatch(eventData[i], "option"))
                                 {
                                     // Inline "title = key" lines only. Block forms such as "title
                                     // = {" are skipped.
@@ -117,16 +122,16 @@ namespace AetherialModEditor
                                             type = type.Substring(0, comment);
                                         type = type.Trim();
 
+                                        title = "No Title is Found";
                                         foreach (var lFile in localisation)
                                         {
                                             string[] loc = File.ReadAllLines(lFile);
                                             for (int j = 0; j < loc.Length; j++)
                                             {
-                                                // The cleaned key is used as a regex pattern against
-                                                // every line of every localisation file. The first
-                                                // match in directory order wins, so a key that is a
-                                                // prefix of another key can pick the wrong line.
-                                                if (Regex.IsMatch(loc[j], type))
+                                                // The cleaned key must be the whole key before a
+                                                // line's first ':'. The first match in directory
+                                                // order wins.
+                                                if (Regex.IsMatch(loc[j], "^\\s*" + Regex.Escape(type) + ":"))
                                                 {
                                                     title = loc[j];
                                                     check = true;
@@ -143,11 +148,11 @@ namespace AetherialModEditor
                                         int firstComma;
                                         int SecondComma;
                                         // Takes the text between the first two double quotes. For
-                                        // example, `flavor.t:0 "Hello"` gives "Hello". If the line
-                                        // has only one quote, Substring throws.
+                                        // example, `flavor.t:0 "Hello"` gives "Hello". Without a
+                                        // closing quote, the rest of the line is taken.
                                         firstComma = title.IndexOf('"') + 1;
                                         SecondComma = title.IndexOf('"', firstComma);
-                                        titleCustom = title.Substring(firstComma, SecondComma - firstComma);
+                                        titleCustom = SecondComma < 0 ? title.Substring(firstComma) : title.Substring(firstComma, SecondComma - firstComma);
 
                                         rawTitle.Add(titleCustom);
                                     }
@@ -168,12 +173,13 @@ namespace AetherialModEditor
                                             descType = descType.Substring(0, comment);
                                         descType = descType.Trim();
 
+                                        desc = "No Description is Found";
                                         foreach (var lFile in localisation)
                                         {
                                             string[] loc = File.ReadAllLines(lFile);
                                             for (int j = 0; j < loc.Length; j++)
                                             {
-                                                if (Regex.IsMatch(loc[j], descType))
+                                                if (Regex.IsMatch(loc[j], "^\\s*" + Regex.Escape(descType) + ":"))
                                                 {
                                                     desc = loc[j];
                                                     check = true;
@@ -191,7 +197,7 @@ namespace AetherialModEditor
                                         int SecondComma;
                                         firstComma = desc.IndexOf('"') + 1;
                                         SecondComma = desc.IndexOf('"', firstComma);
-                                        descCustom = desc.Substring(firstComma, SecondComma - firstComma);
+                                        descCustom = SecondComma < 0 ? desc.Substring(firstComma) : desc.Substring(firstComma, SecondComma - firstComma);
 
                                         rawDesc.Add(descCustom);
                                     }

@@ -305,6 +305,7 @@ namespace AetherialModEditor
                                                     if (p != "")
                                                     {
                                                         string name = "x";
+                                                        foundInData = false;
                                                         // Every province re-reads every entry file. On a
                                                         // duplicate, the last file listed wins.
                                                         foreach (string data in Roads_List)
@@ -319,10 +320,9 @@ namespace AetherialModEditor
                                                                 }
                                                             }
                                                         }
-                                                        // foundInData is reset only when a name line is
-                                                        // found. A province in an entry file with no PROV
-                                                        // line leaves it true, and the next province
-                                                        // inherits the stale entry name.
+                                                        // foundInData is reset for every province, so a
+                                                        // province in an entry file with no PROV line
+                                                        // leaves nothing to the next one.
                                                         if (foundInData)
                                                         {
                                                             foreach (string line in prov2termline)

@@ -82,8 +82,8 @@ namespace AetherialModEditor
                                 writer.WriteLine("\t\tterrain_override = {");
 
                                 // Region files are read again for every category. Each line is
-                                // "id;terrain"; empty fields are removed, so a line without both
-                                // parts throws.
+                                // "id;terrain"; empty fields are removed, and a line without both
+                                // parts is passed by.
                                 string[] regions = Directory.GetFiles(path + @"\#CDev\regions");
                                 foreach (var file in regions)
                                 {
@@ -93,7 +93,7 @@ namespace AetherialModEditor
                                     {
                                         string[] newTerrain = cTerrain.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
 
-                                        if ("\t" + newTerrain[1] == data[0])
+                                        if (newTerrain.Length > 1 && "\t" + newTerrain[1] == data[0])
                                         {
                                             // Writes ten ids per line, with the first id on a line
                                             // indented. For example, the 10th id ends the line and

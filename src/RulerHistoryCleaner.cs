@@ -39,9 +39,11 @@ namespace AetherialModEditor
         public void PerformRulerHistoryClearing()
         {
             string rootPath = GetRootFolderPath();
-            // Not reset between files, so a block still open at the end of one file carries into
-            // the next.
+            // Reset for every file, so a block still open at the end of one file does not carry
+            // into the next.
             bool deathStarted = false;
+            // Braces opened and not yet closed in the ruler block being skipped.
+            int depth = 0;
 
             // Run main bit of program
             try
@@ -53,6 +55,7 @@ namespace AetherialModEditor
                 {
                     string[] allLines = System.IO.File.ReadAllLines(file_path);
                     string[] path_parts = file_path.Split('\\', '/');
+                    deathStarted = false;
 
                     using (StreamWriter sw = System.IO.File.CreateText(rootPath + "#CDev\\RHG\\output\\" + path_parts[path_parts.Length - 1]))
                     {
@@ -61,7 +64,8 @@ namespace AetherialModEditor
                             if (!deathStarted)
                             {
                                 // Substring matches. A line that contains any of these openers
-                                // starts skipping, and the opener line itself is not written.
+                                // is not written, and starts skipping when it leaves the block
+                                // open.
                                 if (!Regex.IsMatch(allLines[i], "monarch = {") && !Regex.IsMatch(allLines[i], "queen = {") && !Regex.IsMatch(allLines[i], "heir = {"))
                                 {
                                     sw.WriteLine(allLines[i]);
@@ -69,14 +73,16 @@ namespace AetherialModEditor
                                 else
                                 {
                                     // Start of a ruler block, don't write it
-                                    deathStarted = true;
+                                    depth = Regex.Matches(allLines[i], "{").Count - Regex.Matches(allLines[i], "}").Count;
+                                    deathStarted = depth > 0;
                                 }
                             }
                             else
                             {
-                                // The block ends at the first line containing "}", and that line
-                                // is dropped as well. A nested brace ends the skip early.
-                                if (Regex.IsMatch(allLines[i], "}"))
+                                // The block ends at the line that closes its last open brace, and
+                                // that line is dropped as well. Nested blocks are skipped whole.
+                                depth += Regex.Matches(allLines[i], "{").Count - Regex.Matches(allLines[i], "}").Count;
+                                if (depth <= 0)
                                 {
                                     // The ruler block has ended
                                     deathStarted = false;
@@ -106,16 +112,18 @@ namespace AetherialModEditor
                         for (int i = 0; i < allNewLines.Length; i++)
                         {
                             // Find rulers
-                            if (Regex.IsMatch(allNewLines[i], @"^\d[1-9]"))
+                            if (Regex.IsMatch(allNewLines[i], @"^\d\d"))
                             {
-                                // Skips through the first line that contains "}". That line is
-                                // also dropped, because the for loop advances past it. If no such
-                                // line follows, the index runs past the end and the catch ends the
-                                // run.
-                                while (!Regex.IsMatch(allNewLines[i], @"}"))
+                                // Skips through the line that contains "}" and closes the last
+                                // open brace, so nested blocks go with it. That line is also
+                                // dropped, because the for loop advances past it. If no such line
+                                // follows, the index runs past the end and the catch ends the run.
+                                int dateDepth = Regex.Matches(allNewLines[i], "{").Count - Regex.Matches(allNewLines[i], "}").Count;
+                                while (dateDepth > 0 || !Regex.IsMatch(allNewLines[i], @"}"))
                                 {
                                     // Move forward by one lines to delete it
                                     i++;
+                                    dateDepth += Regex.Matches(allNewLines[i], "{").Count - Regex.Matches(allNewLines[i], "}").Count;
                                 }
                             }
                             else

@@ -143,13 +143,14 @@ namespace AetherialModEditor
                                         // Found male name section
                                         string maleNamesPart1 = nameLoc[i + 1];
                                         // Only the single line after the header is used, split on
-                                        // spaces. Entries that are not plain letters, such as
-                                        // quoted names or empty strings, remain in the array. The
-                                        // draws below retry only on empty strings.
+                                        // spaces. Plain-letter names are moved to the front in
+                                        // order; the entries after them stay, so quoted names or
+                                        // empty strings can remain. The draws below retry only on
+                                        // empty strings.
                                         maleNames = maleNamesPart1.Split(' ');
+                                        int k = 0;
                                         for (int j = 0; j < maleNames.Length; j++)
                                         {
-                                            int k = 0;
                                             if (Regex.IsMatch(maleNames[j], "^[a-zA-Z]+$"))
                                             {
                                                 maleNames[k] = maleNames[j].Trim();
@@ -162,9 +163,9 @@ namespace AetherialModEditor
                                         // Found female name section
                                         string femaleNamesPart1 = nameLoc[i + 1];
                                         femaleNames = femaleNamesPart1.Split(' ');
+                                        k = 0;
                                         for (int j = 0; j < femaleNames.Length; j++)
                                         {
-                                            int k = 0;
                                             if (Regex.IsMatch(femaleNames[j], "^[a-zA-Z]+$"))
                                             {
                                                 femaleNames[k] = femaleNames[j].Trim();
@@ -177,9 +178,9 @@ namespace AetherialModEditor
                                         // Found dynasty name section
                                         string dynastyNamesPart1 = nameLoc[i + 1];
                                         dynastyNames = dynastyNamesPart1.Split(' ');
+                                        k = 0;
                                         for (int j = 0; j < dynastyNames.Length; j++)
                                         {
-                                            int k = 0;
                                             if (Regex.IsMatch(dynastyNames[j], "^[a-zA-Z]+$"))
                                             {
                                                 dynastyNames[k] = dynastyNames[j].Trim();
@@ -214,10 +215,10 @@ namespace AetherialModEditor
                                     // The year is the text before the first '.', so "1444.11.11"
                                     // gives 1444. If parsing fails, year becomes 0.
                                     succeed = Int32.TryParse(date_parts[0], out year);
-                                    // The upper bound is exclusive, so this first draw never picks
-                                    // the last dynasty. The retries use the full range. At least
-                                    // one non-empty entry is needed for the loop to end.
-                                    int dynasty = rand.Next(0, dynastyNames.Length - 1);
+                                    // The upper bound is exclusive, so every draw can pick any
+                                    // dynasty. At least one non-empty entry is needed for the loop
+                                    // to end.
+                                    int dynasty = rand.Next(0, dynastyNames.Length);
                                     while (dynastyNames[dynasty] == "")
                                     {
                                         System.Threading.Thread.Sleep(15);
@@ -244,7 +245,7 @@ namespace AetherialModEditor
                                         }
                                         else
                                         {
-                                            int femaleName = rand.Next(0, femaleNames.Length - 1);
+                                            int femaleName = rand.Next(0, femaleNames.Length);
                                             while (femaleNames[femaleName] == "")
                                             {
                                                 System.Threading.Thread.Sleep(15);
@@ -311,7 +312,7 @@ namespace AetherialModEditor
                                         writer.WriteLine("\t\tname = \"" + maleNames[maleName] + "\"");
                                     }
 
-                                    int dynasty = rand.Next(0, dynastyNames.Length - 1);
+                                    int dynasty = rand.Next(0, dynastyNames.Length);
                                     while (dynastyNames[dynasty] == "")
                                     {
                                         System.Threading.Thread.Sleep(15);
@@ -400,7 +401,7 @@ namespace AetherialModEditor
                                             }
                                             else
                                             {
-                                                int femaleName = rand.Next(0, femaleNames.Length - 1);
+                                                int femaleName = rand.Next(0, femaleNames.Length);
                                                 while (femaleNames[femaleName] == "")
                                                 {
                                                     System.Threading.Thread.Sleep(15);
@@ -456,7 +457,7 @@ namespace AetherialModEditor
                                 writer.WriteLine("\tmonarch = {");
                                 if (female == true)
                                 {
-                                    int femaleName = rand.Next(0, femaleNames.Length - 1);
+                                    int femaleName = rand.Next(0, femaleNames.Length);
                                     while (femaleNames[femaleName] == "")
                                     {
                                         System.Threading.Thread.Sleep(15);
@@ -466,7 +467,7 @@ namespace AetherialModEditor
                                 }
                                 else
                                 {
-                                    int maleName = rand.Next(0, maleNames.Length - 1);
+                                    int maleName = rand.Next(0, maleNames.Length);
                                     while (maleNames[maleName] == "")
                                     {
                                         System.Threading.Thread.Sleep(15);

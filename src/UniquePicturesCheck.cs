@@ -51,16 +51,19 @@ namespace AetherialModEditor
                         {
                             // An event header is a line containing country_event or province_event
                             // where the line two below contains "title". The id is on the line
-                            // directly after. i + 2 is not range-checked, so a header near the end
-                            // of a file throws and ends the whole run.
-                            if ((Regex.IsMatch(data[i], "country_event") || Regex.IsMatch(data[i], "province_event")) && Regex.IsMatch(data[i + 2], "title"))
+                            // directly after. A header in the last two lines of a file is passed by.
+                            if ((Regex.IsMatch(data[i], "country_event") || Regex.IsMatch(data[i], "province_event")) && i + 2 < data.Length && Regex.IsMatch(data[i + 2], "title"))
                             {
-                                // The tokens are removed in order. For example, "\tid = flavor.12
-                                // # note" becomes "flavor.12  note" once '#' is stripped first, so
-                                // any comment text stays in the id.
+                                // A trailing comment after the id is cut off, then the tokens are
+                                // removed in order. For example, "\tid = flavor.12 # note" becomes
+                                // "flavor.12".
                                 string[] badstrings = { "@", ",", ";", "'", @"""", "id =", "title =", "desc =", "picture =", "has_dlc =" };
 
-                                cleanString = data[i + 1].Replace("#", "");
+                                cleanString = data[i + 1];
+                                int comment = cleanString.IndexOf("#", cleanString.IndexOf("=") + 1);
+                                if (comment > 0)
+                                    cleanString = cleanString.Substring(0, comment);
+                                cleanString = cleanString.Replace("#", "");
                                 foreach (string s in badstrings)
                                 {
                                     cleanString = cleanString.Replace(s, string.Empty);
@@ -75,16 +78,15 @@ namespace AetherialModEditor
 
                                 for (int j = 0; j < gui.Length; j++)
                                 {
-                                    if (Regex.IsMatch(gui[j], ".gfx"))
+                                    if (Regex.IsMatch(gui[j], @"\.gfx$"))
                                     {
                                         string[] gfxData = File.ReadAllLines(gui[j]);
                                         for(int k = 0; k < gfxData.Length; k++)
                                         {
-                                            // The id is used as a regex pattern followed by "_",
-                                            // so a '.' in the id matches any character. Every
-                                            // matching line adds a picture, so one event can list
-                                            // several.
-                                            if(Regex.IsMatch(gfxData[k], cleanString + "_"))
+                                            // The id followed by "_" is looked for as plain text,
+                                            // on any line but the last. Every matching line adds a
+                                            // picture, so one event can list several.
+                                            if(k + 1 < gfxData.Length && Regex.IsMatch(gfxData[k], Regex.Escape(cleanString) + "_"))
                                             {
                                                 // Takes the part after the last '/' on the next
                                                 // line. Each '"' is turned into '|', so a quoted

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Xunit;
 
 namespace AetherialModEditor.Tests
@@ -21,7 +23,7 @@ namespace AetherialModEditor.Tests
                 "\t}",
                 "}",
                 "province_event = {",
-                "\tid = flavor.2",
+                "\tid = flavor.2 # hidden one",
                 "\ttitle = flavor.2.t",
                 "\tdesc = flavor.2.d",
                 "\tpicture = BATTLE_eventPicture",
@@ -29,10 +31,24 @@ namespace AetherialModEditor.Tests
                 "\toption = {",
                 "\t\tname = flavor.2.a",
                 "\t}",
-                "}");
+                "}",
+                "country_event = {",
+                "\tid = flavor.3",
+                "\ttitle = flavor.3.t",
+                "\tdesc = flavor.3.d",
+                "\toption = {",
+                "\t}",
+                "}",
+                "# more country_event ideas");
+            Mod.Write("events/late.txt", "country_event = {", "\tid = flavor.4", "\ttitle = flavor.4.t", "\tdesc = flavor.1.d", "}");
             Mod.Write("localisation/flavor_l_english.yml", "l_english:",
-                " flavor.1.t:0 \"A Title\"", " flavor.1.d:0 \"A description\"",
-                " flavor.2.t:0 \"Hidden Title\"", " flavor.2.d:0 \"Hidden description\"");
+                " flavor.1.tooltip:0 \"Tip\"", " flavor.1.t:0 \"A Title\"", " flavor.1.d:0 \"A description\"",
+                " flavor.2.t:0 \"Hidden Title\"", " flavor.2.d:0 \"Hidden description\"", " flavor.4.t:0 \"Late Title");
+        }
+
+        static string[] SortedLines(string relativePath)
+        {
+            return Mod.Lines(relativePath).OrderBy(l => l, StringComparer.Ordinal).ToArray();
         }
 
         [Fact]
@@ -48,7 +64,9 @@ namespace AetherialModEditor.Tests
                 "File|ID|Type|Hidden|Picture|Title|Description|DLC",
                 "flavor|flavor.1|CountryEvent|Event is not Hidden!|COURT_eventPicture |A Title |A description |Rights of Man ",
                 "flavor|flavor.2|ProvinceEvent|HIDDEN EVENT|BATTLE_eventPicture |Hidden Title |Hidden description |",
-            }, Mod.Lines("#CDev/data/eventinfo.csv"));
+                "flavor|flavor.3|CountryEvent|Event is not Hidden!||No Title is Found |No Description is Found |",
+                "late|flavor.4|CountryEvent|Event is not Hidden!||Late Title |A description |",
+            }, SortedLines("#CDev/data/eventinfo.csv"));
         }
 
         [Fact]
@@ -62,12 +80,14 @@ namespace AetherialModEditor.Tests
                 "\t\tname = \"GFX_flavor.1_pic\"",
                 "\t\ttexturefile = \"gfx/event_pictures/flavor_1.dds\"",
                 "\t}",
-                "}");
+                "}",
+                "# GFX_flavor.3_pic is still to come");
             Mod.Write("interface/readme.txt", "GFX_flavor.2_pic", "gfx/event_pictures/wrong.dds");
 
             new UniquePicturesCheck().PerformUniquePictureCheck();
 
-            Assert.Equal(new[] { "ID|Picture", "flavor.1|flavor_1.dds|", "flavor.2|No New Picture Was Found|" }, Mod.Lines("#CDev/data/EventPicturesData.csv"));
+            Assert.Equal(new[] { "ID|Picture", "flavor.1|flavor_1.dds|", "flavor.2|No New Picture Was Found|", "flavor.3|No New Picture Was Found|", "flavor.4|No New Picture Was Found|" },
+                SortedLines("#CDev/data/EventPicturesData.csv"));
         }
     }
 }

@@ -65,11 +65,26 @@ namespace AetherialModEditor.Tests
                 "1500.1.1 = {",
                 "\tcapital = 2",
                 "}",
-                "primary_culture = swedish");
+                "primary_culture = swedish",
+                // A ruler block on one line, one with a nested block, and a dated block with one.
+                "1520.1.1 = {",
+                "\tmonarch = { name = \"Gustav\" adm = 3 }",
+                "}",
+                "religion = protestant",
+                "1560.1.1 = {",
+                "\tmonarch = {",
+                "\t\tname = \"Erik\"",
+                "\t\tleader = { name = \"Erik\" type = general fire = 2 shock = 2 manuever = 2 siege = 0 }",
+                "\t}",
+                "}",
+                "1600.1.1 = {",
+                "\tleader = { name = \"Karl\" type = general fire = 2 shock = 2 manuever = 2 siege = 0 }",
+                "}",
+                "capital = 1");
 
             new RulerHistoryCleaner().PerformRulerHistoryClearing();
 
-            Assert.Equal("government = monarchy\nprimary_culture = swedish\n", Mod.Read("#CDev/RHG/output/SWE - Sweden.txt"));
+            Assert.Equal("government = monarchy\nprimary_culture = swedish\nreligion = protestant\ncapital = 1\n", Mod.Read("#CDev/RHG/output/SWE - Sweden.txt"));
         }
 
         [Fact]

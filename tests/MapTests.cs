@@ -30,21 +30,21 @@ namespace AetherialModEditor.Tests
                 "\t\tcolor = { 113 108 77 }",
                 "\t\ttype = hills",
                 "\t\tterrain_override = {",
-                "\t\t\t4",
+                "\t\t\t4 5",
                 "\t\t}",
                 "\t}",
                 "}",
                 "graphical_terrain = {",
                 "\tgrasslands = { type = plains }",
                 "}");
-            Mod.Write("map/area.txt", "uppland_area = {", "\t1 2 3", "}", "dalarna_area = {", "\t4", "}");
+            Mod.Write("map/area.txt", "uppland_area = {", "\t1 2 3", "}", "dalarna_area = {", "\t4 5 6", "}");
             Mod.Write("map/region.txt", "sweden_region = {", "\tareas = {", "\t\tuppland_area", "\t\tdalarna_area", "\t}", "}");
             WriteNames();
         }
 
         static void WriteNames()
         {
-            Mod.Write("localisation/prov_l_english.yml", "l_english:", " PROV1: \"Uppland\"", " PROV2: \"Sodermanland\"", " PROV3: \"Gotland\"", " PROV4: \"Dalarna\"");
+            Mod.Write("localisation/prov_l_english.yml", "l_english:", " PROV1: \"Uppland\"", " PROV2: \"Sodermanland\"", " PROV3: \"Gotland\"", " PROV4: \"Dalarna\"", " PROV6: \"Jamtland\"");
             Mod.Write("localisation/replace/prov_l_english.yml", "l_english:", " PROV2: \"Sudermannia\"");
         }
 
@@ -76,9 +76,10 @@ namespace AetherialModEditor.Tests
                 "\tforest;31 135 3;\t\ttype = forest!\t\tmovement_cost = 1.25!",
                 "\thills;113 108 77;\t\ttype = hills!",
             }, Mod.Lines("#CDev/terrain.csv"));
-            Assert.Equal(new[] { "1;forest;Uppland", "2;forest;Sudermannia", "3;x;Gotland", "4;hills;Dalarna" }, Mod.Lines("#CDev/regions/sweden_region.csv"));
+            // 5 is a hills province with no name line: it is left out, and 6 after it is written.
+            Assert.Equal(new[] { "1;forest;Uppland", "2;forest;Sudermannia", "3;x;Gotland", "4;hills;Dalarna", "6;x;Jamtland" }, Mod.Lines("#CDev/regions/sweden_region.csv"));
             Assert.Equal(new[] { "graphical_terrain = {", "\tgrasslands = { type = plains }", "}" }, Mod.Lines("#CDev/data/restterraindata.data"));
-            Assert.Equal(new[] { " PROV2: \"Sudermannia\"", " PROV1: \"Uppland\"", " PROV3: \"Gotland\"", " PROV4: \"Dalarna\"" }, Mod.Lines("#CDev/data/provloc.data"));
+            Assert.Equal(new[] { " PROV2: \"Sudermannia\"", " PROV1: \"Uppland\"", " PROV3: \"Gotland\"", " PROV4: \"Dalarna\"", " PROV6: \"Jamtland\"" }, Mod.Lines("#CDev/data/provloc.data"));
             // The per-category province lists are only scratch files.
             Assert.False(File.Exists(Path.Combine(Mod.Root, "#CDev/data/forest.data")));
         }
@@ -88,7 +89,7 @@ namespace AetherialModEditor.Tests
         {
             Mod.Reset();
             Mod.Write("#CDev/terrain.csv", "\tocean;255 255 255;\t\ttype = plains!", "\tforest;31 135 3;\t\ttype = forest!");
-            Mod.Write("#CDev/regions/sweden_region.csv", Enumerable.Range(1, 11).Select(i => i + ";forest;P" + i).Concat(new[] { "12;x;Gotland" }).ToArray());
+            Mod.Write("#CDev/regions/sweden_region.csv", Enumerable.Range(1, 11).Select(i => i + ";forest;P" + i).Concat(new[] { "", "12;x;Gotland" }).ToArray());
             Mod.Write("#CDev/data/restterraindata.data", "graphical_terrain = {", "}");
 
             new RecreateTerrain().RecrateTerrainTXT();
@@ -123,7 +124,7 @@ namespace AetherialModEditor.Tests
 
             new GetAllProvNames().SaveAllProvNames();
 
-            Assert.Equal(new[] { " PROV2: \"Sudermannia\"", " PROV1: \"Uppland\"", " PROV3: \"Gotland\"", " PROV4: \"Dalarna\"" }, Mod.Lines("#CDev/data/provloc.data"));
+            Assert.Equal(new[] { " PROV2: \"Sudermannia\"", " PROV1: \"Uppland\"", " PROV3: \"Gotland\"", " PROV4: \"Dalarna\"", " PROV6: \"Jamtland\"" }, Mod.Lines("#CDev/data/provloc.data"));
         }
     }
 }
