@@ -33,6 +33,14 @@ namespace AetherialModEditor
         }
 
         /// <summary>
+        /// The number of "{" in a line less the number of "}".
+        /// </summary>
+        static int BraceBalance(string line)
+        {
+            return Regex.Matches(line, "{").Count - Regex.Matches(line, "}").Count;
+        }
+
+        /// <summary>
         /// This runs in two passes. The first pass drops monarch, queen and heir blocks. The second
         /// pass rewrites each output file in place without its dated blocks.
         /// </summary>
@@ -73,7 +81,7 @@ namespace AetherialModEditor
                                 else
                                 {
                                     // Start of a ruler block, don't write it
-                                    depth = Regex.Matches(allLines[i], "{").Count - Regex.Matches(allLines[i], "}").Count;
+                                    depth = BraceBalance(allLines[i]);
                                     deathStarted = depth > 0;
                                 }
                             }
@@ -81,7 +89,7 @@ namespace AetherialModEditor
                             {
                                 // The block ends at the line that closes its last open brace, and
                                 // that line is dropped as well. Nested blocks are skipped whole.
-                                depth += Regex.Matches(allLines[i], "{").Count - Regex.Matches(allLines[i], "}").Count;
+                                depth += BraceBalance(allLines[i]);
                                 if (depth <= 0)
                                 {
                                     // The ruler block has ended
@@ -118,12 +126,12 @@ namespace AetherialModEditor
                                 // open brace, so nested blocks go with it. That line is also
                                 // dropped, because the for loop advances past it. If no such line
                                 // follows, the index runs past the end and the catch ends the run.
-                                int dateDepth = Regex.Matches(allNewLines[i], "{").Count - Regex.Matches(allNewLines[i], "}").Count;
+                                int dateDepth = BraceBalance(allNewLines[i]);
                                 while (dateDepth > 0 || !Regex.IsMatch(allNewLines[i], @"}"))
                                 {
                                     // Move forward by one lines to delete it
                                     i++;
-                                    dateDepth += Regex.Matches(allNewLines[i], "{").Count - Regex.Matches(allNewLines[i], "}").Count;
+                                    dateDepth += BraceBalance(allNewLines[i]);
                                 }
                             }
                             else
