@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using System.Linq;
 
 namespace AetherialModEditor
 {
@@ -41,7 +40,7 @@ namespace AetherialModEditor
         {
             string rootPath = GetRootFolderPath();
             // Holds the bookmark date strings. One block is generated per entry, in file order.
-            List<string> fiveHundrenYears = new List<string>();
+            List<string> bookmarkDates = new List<string>();
             List<string> nameLoc = new List<string>();
             // This is cleared at the end of each line, so every line that contains "culture" runs
             // the lookup again.
@@ -69,7 +68,6 @@ namespace AetherialModEditor
                 // HEADS UP SPAGHETTI!
                 bool female = false;
                 bool femaleHeir = false;
-                bool succeed;
                 int year;
 
                 // Get names
@@ -97,7 +95,7 @@ namespace AetherialModEditor
                         if (Regex.IsMatch(line, "date"))
                         {
                             string[] stringParts = line.Split('=');
-                            fiveHundrenYears.Add(stringParts[1]);
+                            bookmarkDates.Add(stringParts[1]);
                         }
                     }
                 }
@@ -196,7 +194,7 @@ namespace AetherialModEditor
                         writer.WriteLine();
 
                         // For government and year strings
-                        foreach (string bt in fiveHundrenYears)
+                        foreach (string bt in bookmarkDates)
                         {
                             System.Threading.Thread.Sleep(15);
                             // Opens a block keyed by the bookmark date, for example "1444.11.11 =
@@ -214,7 +212,7 @@ namespace AetherialModEditor
                                     date_parts = bt.Split('.');
                                     // The year is the text before the first '.', so "1444.11.11"
                                     // gives 1444. If parsing fails, year becomes 0.
-                                    succeed = Int32.TryParse(date_parts[0], out year);
+                                    Int32.TryParse(date_parts[0], out year);
                                     // The upper bound is exclusive, so every draw can pick any
                                     // dynasty. At least one non-empty entry is needed for the loop
                                     // to end.
@@ -325,7 +323,7 @@ namespace AetherialModEditor
                                     date_parts = bt.Split('.');
                                     // The year is parsed here, after the name draws. The consort
                                     // and heir below depend on it.
-                                    succeed = Int32.TryParse(date_parts[0], out year);
+                                    Int32.TryParse(date_parts[0], out year);
                                     int birth_date = year - lifespan;
                                     writer.WriteLine("\t\tbirth_date = " + birth_date.ToString() + ".1.1");
                                     int adm = rand.Next(0, 7);
@@ -478,7 +476,7 @@ namespace AetherialModEditor
                                 // Republic and theocracy leaders are 35-53 years old at the date.
                                 int lifespan = rand.Next(35, 54);
                                 date_parts = bt.Split('.');
-                                succeed = Int32.TryParse(date_parts[0], out year);
+                                Int32.TryParse(date_parts[0], out year);
                                 int birth_date = year - lifespan;
                                 writer.WriteLine("\t\tbirth_date = " + birth_date.ToString() + ".1.1");
                                 // If government is theocracy do different stuff
@@ -550,7 +548,7 @@ namespace AetherialModEditor
                                     writer.WriteLine("\t\tname = \"" + maleNames[maleName] + "\"");
                                     int lifespan = rand.Next(18, 54);
                                     date_parts = bt.Split('.');
-                                    succeed = Int32.TryParse(date_parts[0], out year);
+                                    Int32.TryParse(date_parts[0], out year);
                                     int birth_date = year - lifespan;
                                     writer.WriteLine("\t\tbirth_date = " + birth_date.ToString() + ".1.1");
                                     int adm = rand.Next(0, 7);
