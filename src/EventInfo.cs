@@ -25,17 +25,16 @@ namespace AetherialModEditor
         public void GetEventInfo()
         {
             string path = GetRootFolderPath();
-            string id, type, data;
+            string fileName, titleKey, eventId;
             // Each lookup starts again from these defaults, so a key that is not found gives this
             // text and not the previous event's.
             string title = "No Title is Found", desc = "No Description is Found";
-            string descType;
+            string descKey;
             string picture = "No Picture", titleCustom = "No title", descCustom = "No Description";
             string dlc;
-            bool check = false;
-            bool check2 = false;
-            bool check3 = false;
-            bool check4 = false;
+            bool keyFound = false;
+            bool hiddenAdded = false;
+            bool countryEvent = false;
             List<string> rawEvent = new List<string>();
             List<string> rawTitle = new List<string>();
             List<string> rawDesc = new List<string>();
@@ -60,41 +59,36 @@ namespace AetherialModEditor
                         {
                             if ((Regex.IsMatch(eventData[i], "country_event") || Regex.IsMatch(eventData[i], "province_event")) && i + 2 < eventData.Length && Regex.IsMatch(eventData[i + 2], "title"))
                             {
-                                // check3 and check4 record the event type for the column added
-                                // below. Only check3 is read.
                                 if (Regex.IsMatch(eventData[i], "country_event"))
-                                    check3 = true; //country_event
-                                else
-                                    check4 = true; //province_event
+                                    countryEvent = true; //country_event
 
                                 string[] badstrings = { "@", ",", ";", "'", @"""", "id =", "title =", "desc =", "picture =", "has_dlc =" };
                                 // The File column is the event file name without its folder and
                                 // ".txt".
-                                id = Path.GetFileName(file);
-                                id = id.Replace(".txt", "");
-                                rawEvent.Add(id);
+                                fileName = Path.GetFileName(file);
+                                fileName = fileName.Replace(".txt", "");
+                                rawEvent.Add(fileName);
                                 // A trailing comment after the id is cut off first.
-                                data = eventData[i+1];
-                                int idComment = data.IndexOf("#", data.IndexOf("=") + 1);
+                                eventId = eventData[i+1];
+                                int idComment = eventId.IndexOf("#", eventId.IndexOf("=") + 1);
                                 if (idComment > 0)
-                                    data = data.Substring(0, idComment);
-                                data = data.Replace("#", "");
+                                    eventId = eventId.Substring(0, idComment);
+                                eventId = eventId.Replace("#", "");
                                 foreach (string s in badstrings)
                                 {
-                                    data = data.Replace(s, string.Empty);
+                                    eventId = eventId.Replace(s, string.Empty);
                                 }
-                                data = data.Trim();
-                                rawEvent.Add(data);
+                                eventId = eventId.Trim();
+                                rawEvent.Add(eventId);
 
-                                if (check3)
+                                if (countryEvent)
                                 {
                                     rawEvent.Add("CountryEvent");
-                                    check3 = false;
+                                    countryEvent = false;
                                 }
                                 else
                                 {
                                     rawEvent.Add("ProvinceEvent");
-                                    check4 = false;
                                 }
 
                                 // Scans forward from the header until the first line containing
@@ -108,19 +102,19 @@ namespace AetherialModEditor
                                     // = {" are skipped.
                                     if (Regex.IsMatch(eventData[i], "title =") && !Regex.IsMatch(eventData[i], "title = {"))
                                     {
-                                        type = eventData[i].Replace("#title", "title");
-                                        type = type.Replace("# title", "title");
+                                        titleKey = eventData[i].Replace("#title", "title");
+                                        titleKey = titleKey.Replace("# title", "title");
                                         foreach (string s in badstrings)
                                         {
-                                            type = type.Replace(s, string.Empty);
+                                            titleKey = titleKey.Replace(s, string.Empty);
                                         }
 
                                         // Keeps only the text before the last '#' that is not at
                                         // position 0, which strips a trailing comment.
-                                        int comment = type.LastIndexOf("#");
+                                        int comment = titleKey.LastIndexOf("#");
                                         if (comment > 0)
-                                            type = type.Substring(0, comment);
-                                        type = type.Trim();
+                                            titleKey = titleKey.Substring(0, comment);
+                                        titleKey = titleKey.Trim();
 
                                         title = "No Title is Found";
                                         foreach (var lFile in localisation)
@@ -131,47 +125,47 @@ namespace AetherialModEditor
                                                 // The cleaned key must be the whole key before a
                                                 // line's first ':'. The first match in directory
                                                 // order wins.
-                                                if (Regex.IsMatch(loc[j], "^\\s*" + Regex.Escape(type) + ":"))
+                                                if (Regex.IsMatch(loc[j], "^\\s*" + Regex.Escape(titleKey) + ":"))
                                                 {
                                                     title = loc[j];
-                                                    check = true;
+                                                    keyFound = true;
                                                     break;
                                                 }
                                             }
-                                            if (check)
+                                            if (keyFound)
                                             {
-                                                check = false;
+                                                keyFound = false;
                                                 break;
                                             }
                                         }
 
-                                        int firstComma;
-                                        int SecondComma;
+                                        int firstQuote;
+                                        int secondQuote;
                                         // Takes the text between the first two double quotes. For
                                         // example, `flavor.t:0 "Hello"` gives "Hello". Without a
                                         // closing quote, the rest of the line is taken.
-                                        firstComma = title.IndexOf('"') + 1;
-                                        SecondComma = title.IndexOf('"', firstComma);
-                                        titleCustom = SecondComma < 0 ? title.Substring(firstComma) : title.Substring(firstComma, SecondComma - firstComma);
+                                        firstQuote = title.IndexOf('"') + 1;
+                                        secondQuote = title.IndexOf('"', firstQuote);
+                                        titleCustom = secondQuote < 0 ? title.Substring(firstQuote) : title.Substring(firstQuote, secondQuote - firstQuote);
 
                                         rawTitle.Add(titleCustom);
                                     }
 
                                     if (Regex.IsMatch(eventData[i], "desc =") && !Regex.IsMatch(eventData[i], "desc = {"))
                                     {
-                                        descType = eventData[i].Replace("#desc", "desc");
-                                        descType = descType.Replace("# desc", "desc");
+                                        descKey = eventData[i].Replace("#desc", "desc");
+                                        descKey = descKey.Replace("# desc", "desc");
 
                                         foreach (string s in badstrings)
                                         {
-                                            descType = descType.Replace(s, string.Empty);
+                                            descKey = descKey.Replace(s, string.Empty);
 
                                         }
 
-                                        int comment = descType.LastIndexOf("#");
+                                        int comment = descKey.LastIndexOf("#");
                                         if(comment > 0)
-                                            descType = descType.Substring(0, comment);
-                                        descType = descType.Trim();
+                                            descKey = descKey.Substring(0, comment);
+                                        descKey = descKey.Trim();
 
                                         desc = "No Description is Found";
                                         foreach (var lFile in localisation)
@@ -179,25 +173,25 @@ namespace AetherialModEditor
                                             string[] loc = File.ReadAllLines(lFile);
                                             for (int j = 0; j < loc.Length; j++)
                                             {
-                                                if (Regex.IsMatch(loc[j], "^\\s*" + Regex.Escape(descType) + ":"))
+                                                if (Regex.IsMatch(loc[j], "^\\s*" + Regex.Escape(descKey) + ":"))
                                                 {
                                                     desc = loc[j];
-                                                    check = true;
+                                                    keyFound = true;
                                                     break;
                                                 }
                                             }
-                                            if (check)
+                                            if (keyFound)
                                             {
-                                                check = false;
+                                                keyFound = false;
                                                 break;
                                             }
                                         }
 
-                                        int firstComma;
-                                        int SecondComma;
-                                        firstComma = desc.IndexOf('"') + 1;
-                                        SecondComma = desc.IndexOf('"', firstComma);
-                                        descCustom = SecondComma < 0 ? desc.Substring(firstComma) : desc.Substring(firstComma, SecondComma - firstComma);
+                                        int firstQuote;
+                                        int secondQuote;
+                                        firstQuote = desc.IndexOf('"') + 1;
+                                        secondQuote = desc.IndexOf('"', firstQuote);
+                                        descCustom = secondQuote < 0 ? desc.Substring(firstQuote) : desc.Substring(firstQuote, secondQuote - firstQuote);
 
                                         rawDesc.Add(descCustom);
                                     }
@@ -220,12 +214,12 @@ namespace AetherialModEditor
                                         
                                     }
 
-                                    // check2 makes sure "HIDDEN EVENT" is added only once per
+                                    // hiddenAdded makes sure "HIDDEN EVENT" is added only once per
                                     // event, even when several lines match.
-                                    if (Regex.IsMatch(eventData[i], "hidden = yes") && !check2)
+                                    if (Regex.IsMatch(eventData[i], "hidden = yes") && !hiddenAdded)
                                     {
                                         rawEvent.Add("HIDDEN EVENT");
-                                        check2 = true;
+                                        hiddenAdded = true;
                                     }
                                     if (Regex.IsMatch(eventData[i], "has_dlc"))
                                     {
@@ -247,7 +241,7 @@ namespace AetherialModEditor
                                     i++;
                                 }
 
-                                if (!check2)
+                                if (!hiddenAdded)
                                 {
                                     rawEvent.Add("Event is not Hidden!");
                                 }
@@ -291,7 +285,7 @@ namespace AetherialModEditor
                                 rawDLC.Clear();
                                 // Clears the lists and the hidden flag so the next event starts
                                 // with empty columns.
-                                check2 = false;
+                                hiddenAdded = false;
                                 writer.Write("\n");
                                 
                             }
