@@ -41,7 +41,7 @@ namespace AetherialModEditor
                     string[] events = Directory.GetFiles(path + @"events");
                     string[] localisation = Directory.GetFiles(path + @"localisation");
 
-                    bool check = false;
+                    bool pictureFound = false;
 
                     foreach (var file in events)
                     {
@@ -94,20 +94,20 @@ namespace AetherialModEditor
                                                 string[] picturePath = gfxData[k + 1].Split('/');
                                                 writer.Write(picturePath[picturePath.Length - 1].Replace("\"", "|"));
 
-                                                check = true;
+                                                pictureFound = true;
                                             }
                                         }
                                     }
                                 }
 
-                                if (!check)
+                                if (!pictureFound)
                                 {
                                     writer.Write("No New Picture Was Found|");
                                 }
 
                                 // Resets the flag so the next event does not inherit this one's
                                 // "found" state.
-                                check = false;
+                                pictureFound = false;
 
                                 writer.Write("\n");
                             }
