@@ -34,49 +34,49 @@ namespace AetherialModEditor
         /// </summary>
         public void PerformLocalisationCompare()
         {
-            // check marks that a saved copy with the same file name was found for the current
-            // file. It is reset after every file, and the second pass reuses it.
-            bool check = false;
-            // check2 is true when there are no saved copies at all. Then every English file is
+            // savedCopyFound marks that a saved copy with the same file name was found for the
+            // current file. It is reset after every file, and the second pass reuses it.
+            bool savedCopyFound = false;
+            // firstRun is true when there are no saved copies at all. Then every English file is
             // exported without comparison.
-            bool check2 = false;
-            bool check3 = false;
+            bool firstRun = false;
+            bool firstReplaceRun = false;
             string path = GetRootFolderPath();
 
             try {
                 // CreateDirectory does nothing when the folder already exists, so these calls are
                 // safe to repeat on every run. They make sure the later writes have somewhere to
                 // go.
-                DirectoryInfo temLoc = Directory.CreateDirectory(path + @"#CDev\localisation\LocalisationDoc\FR");
-                DirectoryInfo temLoc2 = Directory.CreateDirectory(path + @"#CDev\localisation\LocalisationDoc\DE");
-                DirectoryInfo temLoc3 = Directory.CreateDirectory(path + @"#CDev\localisation\LocalisationDoc\ES");
-                DirectoryInfo temLoc4 = Directory.CreateDirectory(path + @"#CDev\localisation\LocalisationDoc\replace");
-                DirectoryInfo temLoc5 = Directory.CreateDirectory(path + @"#CDev\localisation\#locdata\replace");
-                DirectoryInfo temLoc6 = Directory.CreateDirectory(path + @"#CDev\localisation\OldLocFolder\english");
-                DirectoryInfo temLoc7 = Directory.CreateDirectory(path + @"#CDev\localisation\OldLocFolder\replace");
+                Directory.CreateDirectory(path + @"#CDev\localisation\LocalisationDoc\FR");
+                Directory.CreateDirectory(path + @"#CDev\localisation\LocalisationDoc\DE");
+                Directory.CreateDirectory(path + @"#CDev\localisation\LocalisationDoc\ES");
+                Directory.CreateDirectory(path + @"#CDev\localisation\LocalisationDoc\replace");
+                Directory.CreateDirectory(path + @"#CDev\localisation\#locdata\replace");
+                Directory.CreateDirectory(path + @"#CDev\localisation\OldLocFolder\english");
+                Directory.CreateDirectory(path + @"#CDev\localisation\OldLocFolder\replace");
 
                 File.AppendAllText(path + @"\#CDev\logs\error.log", "[" + DateTime.Now.ToString("h:mm:ss") + "] Starting to Compare Localisation!" + Environment.NewLine);
 
-                string[] oldLoc = Directory.GetFiles(path + @"localisation\english");
+                string[] newLocFiles = Directory.GetFiles(path + @"localisation\english");
                 string[] oldLocFolder = Directory.GetFiles(path + @"#CDev\localisation\OldLocFolder\english");
 
                 // An empty saved folder means this is the first run. Every current file must then
                 // count as new.
                 if (Directory.GetFiles(path + @"#CDev\localisation\OldLocFolder\english").Length == 0)
                 {
-                    check2 = true;
+                    firstRun = true;
                 }
 
-                foreach (var newLoc in oldLoc)
+                foreach (var newLoc in newLocFiles)
                 {
                     foreach (var OLLFile in oldLocFolder)
                     {
-                        string[] oldLocSplit = newLoc.Split('\\', '/');
+                        string[] newLocSplit = newLoc.Split('\\', '/');
                         string[] OLLSplit = OLLFile.Split('\\', '/');
 
                         // Files are matched by their last path segment only, so the saved copy
                         // must keep the exact file name.
-                        if (oldLocSplit[oldLocSplit.Length - 1] == OLLSplit[OLLSplit.Length - 1] && !check2)
+                        if (newLocSplit[newLocSplit.Length - 1] == OLLSplit[OLLSplit.Length - 1] && !firstRun)
                         {
                             File.AppendAllText(path + @"\#CDev\logs\error.log", "[" + DateTime.Now.ToString("h:mm:ss") + "] Comparing Identical Files:" + newLoc + Environment.NewLine);
 
@@ -134,14 +134,14 @@ namespace AetherialModEditor
                                 }
                             }
 
-                            check = true;
+                            savedCopyFound = true;
                             break;
                         }
                     }
 
                     // Runs when no same-named saved copy exists, or on a first run. This exports
                     // the file in full.
-                    if (!check || check2)
+                    if (!savedCopyFound || firstRun)
                     {
                         string[] fileName = newLoc.Split('\\', '/');
                         string[] data = File.ReadAllLines(newLoc);
@@ -173,7 +173,7 @@ namespace AetherialModEditor
                         }
                     }
 
-                    check = false;
+                    savedCopyFound = false;
                 }
             }
             catch(Exception e)
@@ -187,23 +187,23 @@ namespace AetherialModEditor
             {
                 if (Directory.GetFiles(path + @"#CDev\localisation\OldLocFolder\replace").Length == 0)
                 {
-                    check3 = true;
+                    firstReplaceRun = true;
                 }
 
                 File.AppendAllText(path + @"\#CDev\logs\error.log", "[" + DateTime.Now.ToString("h:mm:ss") + "] Starting to Compare Replaced Localisation!" + Environment.NewLine);
 
-                string[] oldLoc = Directory.GetFiles(path + @"localisation\replace");
+                string[] newLocFiles = Directory.GetFiles(path + @"localisation\replace");
                 string[] oldLocFolder = Directory.GetFiles(path + @"#CDev\localisation\OldLocFolder\replace");
 
-                foreach (var newLoc in oldLoc)
+                foreach (var newLoc in newLocFiles)
                 {
                     foreach (var OLLFile in oldLocFolder)
                     {
-                        string[] oldLocSplit = newLoc.Split('\\', '/');
+                        string[] newLocSplit = newLoc.Split('\\', '/');
                         string[] OLLSplit = OLLFile.Split('\\', '/');
 
-                        // check3 plays the role of check2 for the replace pass.
-                        if (oldLocSplit[oldLocSplit.Length - 1] == OLLSplit[OLLSplit.Length - 1] && !check3)
+                        // firstReplaceRun plays the role of firstRun for the replace pass.
+                        if (newLocSplit[newLocSplit.Length - 1] == OLLSplit[OLLSplit.Length - 1] && !firstReplaceRun)
                         {
                             File.AppendAllText(path + @"\#CDev\logs\error.log", "[" + DateTime.Now.ToString("h:mm:ss") + "] Comparing Identical Files:" + newLoc + Environment.NewLine);
 
@@ -247,12 +247,12 @@ namespace AetherialModEditor
                                 }
                             }
 
-                            check = true;
+                            savedCopyFound = true;
                             break;
                         }
                     }
 
-                    if (!check || check3)
+                    if (!savedCopyFound || firstReplaceRun)
                     {
                         string[] fileName = newLoc.Split('\\', '/');
                         string[] data = File.ReadAllLines(newLoc);
@@ -284,7 +284,7 @@ namespace AetherialModEditor
                         }
                     }
 
-                    check = false;
+                    savedCopyFound = false;
                 }
 
             }
