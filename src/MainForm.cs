@@ -25,15 +25,15 @@ namespace AetherialModEditor
             InitializeComponent();
             //Create Folders If dont exist
             string rootLocation = GetRootFolderPath();
-            DirectoryInfo di = System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev");
-            DirectoryInfo di2 = System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev\\regions");
-            DirectoryInfo di3 = System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev\\data");
-            DirectoryInfo di4 = System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev\\logs");
-            DirectoryInfo di5 = System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev\\map");
-            DirectoryInfo di6 = System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev\\localisation\\replace");
-            DirectoryInfo di7 = System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev\\RHG\\bookmarks");
-            DirectoryInfo di8 = System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev\\RHG\\history");
-            DirectoryInfo di9 = System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev\\RHG\\output");
+            System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev");
+            System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev\\regions");
+            System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev\\data");
+            System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev\\logs");
+            System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev\\map");
+            System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev\\localisation\\replace");
+            System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev\\RHG\\bookmarks");
+            System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev\\RHG\\history");
+            System.IO.Directory.CreateDirectory(rootLocation + "\\#CDev\\RHG\\output");
             // Truncates error.log at each start. The tasks only append to it, so the log covers
             // this session only.
             using (StreamWriter file = System.IO.File.CreateText(rootLocation + "\\#CDev\\logs\\error.log"))
@@ -61,8 +61,8 @@ namespace AetherialModEditor
         private void button1_Click_1(object sender, EventArgs e)
         {
             //All Names
-            GetAllProvNames getts = new GetAllProvNames();
-            getts.SaveAllProvNames();
+            GetAllProvNames getAllProvNames = new GetAllProvNames();
+            getAllProvNames.SaveAllProvNames();
             MessageBox.Show("All Prov Names are Written!");
         }
 
