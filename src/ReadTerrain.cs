@@ -42,10 +42,10 @@ namespace AetherialModEditor
             string terrainlocation = rootLocation + "\\map\\terrain.txt";
             string[] terrainLines = System.IO.File.ReadAllLines(terrainlocation);
 
-            //List of roads
-            List<string> Roads_List = new List<string>();
+            //List of the category province files
+            List<string> categoryFiles = new List<string>();
 
-            //Read the CumTown and Colonial Entries, create them in new files
+            //Read the Cultural and Colonial Entries, create them in new files
             try
             {
                 // Fully rewritten on every run. The two passes after this loop read it back, so
@@ -102,14 +102,14 @@ namespace AetherialModEditor
                                 //Create Colonial File
                                 using (StreamWriter Colonialfile = System.IO.File.CreateText(rootLocation + "\\\\#CDev\\data\\" + name[0].Remove(0, 1) + ".data"))
                                 {
-                                    Roads_List.Add(rootLocation + "\\\\#CDev\\data\\" + name[0].Remove(0, 1) + ".data");
+                                    categoryFiles.Add(rootLocation + "\\\\#CDev\\data\\" + name[0].Remove(0, 1) + ".data");
 
                                     // The line after the entry header must split on single spaces
                                     // into at least six parts. Tokens 3 to 5 are written as the
                                     // entry's three values, so a different spacing shifts them or
                                     // throws.
-                                    string[] C_X_Y = terrainLines[i].Split(' ');
-                                    file.Write(C_X_Y[3] + " " + C_X_Y[4] + " " + C_X_Y[5] + ";");
+                                    string[] colorParts = terrainLines[i].Split(' ');
+                                    file.Write(colorParts[3] + " " + colorParts[4] + " " + colorParts[5] + ";");
                                     i++; //Skip Line 
                                     // Entry lines go into the csv with a "!" after each, until the
                                     // closing brace. Only the provinces inside terrain_override
@@ -269,7 +269,7 @@ namespace AetherialModEditor
             bool foundInData = false;
             // This read is outside any try. A missing provloc.data throws out of the method, and
             // the exception reaches the click handler.
-            string[] prov2termline = System.IO.File.ReadAllLines(rootLocation + "\\#CDev\\data\\provloc.data");
+            string[] provLocLines = System.IO.File.ReadAllLines(rootLocation + "\\#CDev\\data\\provloc.data");
             for (int i = 0; i < regionLines.Length; i++)
             {
                 // Any line with "{" starts a region. Its first space-separated token becomes the
@@ -308,7 +308,7 @@ namespace AetherialModEditor
                                                         foundInData = false;
                                                         // Every province re-reads every entry file. On a
                                                         // duplicate, the last file listed wins.
-                                                        foreach (string data in Roads_List)
+                                                        foreach (string data in categoryFiles)
                                                         {
                                                             string[] lines = System.IO.File.ReadAllLines(data);
                                                             foreach (string line in lines)
@@ -325,7 +325,7 @@ namespace AetherialModEditor
                                                         // leaves nothing to the next one.
                                                         if (foundInData)
                                                         {
-                                                            foreach (string line in prov2termline)
+                                                            foreach (string line in provLocLines)
                                                             {
                                                                 string[] line2 = line.Split(' ');
                                                                 // Compares "PROV" plus the id with the key after its
@@ -346,7 +346,7 @@ namespace AetherialModEditor
                                                         else
                                                         {
                                                             //add line into file
-                                                            foreach (string line in prov2termline)
+                                                            foreach (string line in provLocLines)
                                                             {
                                                                 string[] line2 = line.Split(' ');
                                                                 if (String.Equals(p.Trim() + ":", line2[1].Remove(0, 4)))
@@ -381,7 +381,7 @@ namespace AetherialModEditor
             file3.Delete();
 
             //del all data files
-            foreach (string str in Roads_List)
+            foreach (string str in categoryFiles)
             {
                 FileInfo file4 = new FileInfo(str);
                 file4.Delete();
