@@ -26,8 +26,8 @@ namespace AetherialModEditor
         public void RecrateTerrainTXT()
         {
             string path = GetRootFolderPath();
-            // check counts the province ids on the current output line, from 1 to 10.
-            int check = 1;
+            // idPosition is the place of the next province id on the current output line, 1 to 10.
+            int idPosition = 1;
 
             if(!File.Exists(path + @"\#CDev\data\restterraindata.data"))
             {
@@ -98,20 +98,20 @@ namespace AetherialModEditor
                                             // Writes ten ids per line, with the first id on a line
                                             // indented. For example, the 10th id ends the line and
                                             // the 11th starts a new indented one.
-                                            if (check == 1)
+                                            if (idPosition == 1)
                                             {
                                                 writer.Write("            " + newTerrain[0] + " ");
-                                                check++;
+                                                idPosition++;
                                             }
-                                            else if (check < 10)
+                                            else if (idPosition < 10)
                                             {
                                                 writer.Write(newTerrain[0] + " ");
-                                                check++;
+                                                idPosition++;
                                             }
                                             else
                                             {
                                                 writer.Write(newTerrain[0] + "\n");
-                                                check = 1;
+                                                idPosition = 1;
                                             }
                                         }
 
@@ -126,7 +126,7 @@ namespace AetherialModEditor
                                 writer.Write("\n");
                                 // Resets the counter so each category's override list starts on a
                                 // fresh indented line.
-                                check = 1;
+                                idPosition = 1;
                             }
                             else
                             {
