@@ -49,7 +49,7 @@ namespace AetherialModEditor
             string rootPath = GetRootFolderPath();
             // Reset for every file, so a block still open at the end of one file does not carry
             // into the next.
-            bool deathStarted = false;
+            bool inRulerBlock = false;
             // Braces opened and not yet closed in the ruler block being skipped.
             int depth = 0;
 
@@ -63,13 +63,13 @@ namespace AetherialModEditor
                 {
                     string[] allLines = System.IO.File.ReadAllLines(file_path);
                     string[] path_parts = file_path.Split('\\', '/');
-                    deathStarted = false;
+                    inRulerBlock = false;
 
                     using (StreamWriter sw = System.IO.File.CreateText(rootPath + "#CDev\\RHG\\output\\" + path_parts[path_parts.Length - 1]))
                     {
                         for (int i = 0; i < allLines.Length; i++)
                         {
-                            if (!deathStarted)
+                            if (!inRulerBlock)
                             {
                                 // Substring matches. A line that contains any of these openers
                                 // is not written, and starts skipping when it leaves the block
@@ -82,7 +82,7 @@ namespace AetherialModEditor
                                 {
                                     // Start of a ruler block, don't write it
                                     depth = BraceBalance(allLines[i]);
-                                    deathStarted = depth > 0;
+                                    inRulerBlock = depth > 0;
                                 }
                             }
                             else
@@ -93,7 +93,7 @@ namespace AetherialModEditor
                                 if (depth <= 0)
                                 {
                                     // The ruler block has ended
-                                    deathStarted = false;
+                                    inRulerBlock = false;
                                 }
                             }
                         }
