@@ -37,7 +37,7 @@ namespace AetherialModEditor
 
         public void PerformProvinceDuplicationCheck()
         {
-            List<string> exportablePBCList = new List<string>();
+            List<string> provinceCapitals = new List<string>();
             // Marks that the first match for the current entry has been seen, so that match is not
             // logged. It is reset after each outer pass.
             bool foundDupe = false;
@@ -55,8 +55,8 @@ namespace AetherialModEditor
                     string[] path_parts = file_path.Split('\\', '/');
                     // The file name is the last segment of the path. The text before its first
                     // space is taken as the province number, so "12 - Roma.txt" gives "12".
-                    string inode = path_parts[path_parts.Length - 1];
-                    string[] fileNameRaw = inode.Split(' ');
+                    string fileName = path_parts[path_parts.Length - 1];
+                    string[] fileNameRaw = fileName.Split(' ');
 
                     // Get prov number
                     string[] allLines = System.IO.File.ReadAllLines(file_path);
@@ -71,7 +71,7 @@ namespace AetherialModEditor
                             // "12 Roma". A matching line with no '=' throws, and the catch below
                             // ends the whole run.
                             string addString = fileNameRaw[0] + stringParts[1].Replace("\"", "");
-                            exportablePBCList.Add(addString);
+                            provinceCapitals.Add(addString);
                         }
                     }
                 }
@@ -83,7 +83,7 @@ namespace AetherialModEditor
                     // hyphens are stripped. The first equal entry is skipped and each later one is
                     // logged. A pair of duplicates therefore produces two log lines, one from each
                     // side.
-                    foreach (string myString in exportablePBCList)
+                    foreach (string myString in provinceCapitals)
                     {
 
                         // Post Duplication Loop
@@ -91,13 +91,13 @@ namespace AetherialModEditor
                         // Set first variable
                         string myStringModified = Regex.Replace(myString, @"[\d-]", string.Empty);
                         // Loop second variable
-                        for (int i = 0; i < exportablePBCList.Count; i++)
+                        for (int i = 0; i < provinceCapitals.Count; i++)
                         {
                             // Set up
-                            string exportableStringModified = Regex.Replace(exportablePBCList[i], @"[\d-]", string.Empty);
+                            string exportableStringModified = Regex.Replace(provinceCapitals[i], @"[\d-]", string.Empty);
                             // Keeps only the digits, which is the province number of the entry
                             // being compared.
-                            string exportableStringWoutText = Regex.Replace(exportablePBCList[i], @"[^\d]", string.Empty);
+                            string exportableStringWoutText = Regex.Replace(provinceCapitals[i], @"[^\d]", string.Empty);
                             
                             // If Dupe
                             if (myStringModified == exportableStringModified && foundDupe == true)
