@@ -40,7 +40,7 @@ namespace AetherialModEditor
         public void PerformLocalisationCreation()
         {
             // Set variables
-            string inputDir = "english";
+            string language = "english";
             // Set again for every matched pair.
             string outputDir = "\\#CDev\\localisation\\";
 
@@ -85,17 +85,17 @@ namespace AetherialModEditor
                         // Define language
                         if (Regex.IsMatch(path_parts[path_parts.Length - 1], "en.fr.docx"))
                         {
-                            // inputDir is never reset. A document without a language suffix keeps
+                            // language is never reset. A document without a language suffix keeps
                             // the language of the previous match.
-                            inputDir = "french";
+                            language = "french";
                         }
                         if (Regex.IsMatch(path_parts[path_parts.Length - 1], "en.de.docx"))
                         {
-                            inputDir = "german";
+                            language = "german";
                         }
                         if (Regex.IsMatch(path_parts[path_parts.Length - 1], "en.es.docx"))
                         {
-                            inputDir = "spanish";
+                            language = "spanish";
                         }
 
                         // Direct to correct directory
@@ -135,10 +135,10 @@ namespace AetherialModEditor
                                 if (paragraph.InnerText != " " && paragraph.InnerText != "")
                                 {
                                     // Find and replace stuff (namely semicolons)
-                                    string outputlefranc = paragraph.InnerText;
+                                    string paragraphText = paragraph.InnerText;
 
                                     // Write new paragraphs to separate lines
-                                    System.IO.File.AppendAllText(rootPath + "#CDev\\localisation\\tempoutput.txt", outputlefranc.Replace(":0", ":").Replace("«", "\"").Replace("»", "\"").Replace("”", "\"").Replace("“", "\"").Replace("\".", ".\"") + "\n");
+                                    System.IO.File.AppendAllText(rootPath + "#CDev\\localisation\\tempoutput.txt", paragraphText.Replace(":0", ":").Replace("«", "\"").Replace("»", "\"").Replace("”", "\"").Replace("“", "\"").Replace("\".", ".\"") + "\n");
                                 }
                             }
                         }
@@ -208,7 +208,7 @@ namespace AetherialModEditor
                         string[] myLocale2 = System.IO.File.ReadAllLines(rootPath + "#CDev\\localisation\\tempoutput.txt");
 
                         // Create Results text file
-                        using (StreamWriter sw = System.IO.File.CreateText(rootPath + outputDir + path_parts2[path_parts2.Length - 1].Replace("english", inputDir)))
+                        using (StreamWriter sw = System.IO.File.CreateText(rootPath + outputDir + path_parts2[path_parts2.Length - 1].Replace("english", language)))
                         {
                             // Write byte order mark
                             sw.Write("\uFEFF");
@@ -227,7 +227,7 @@ namespace AetherialModEditor
                                 // temp line are left out.
                                 if (i == 0)
                                 {
-                                    output = "l_" + inputDir + ":";
+                                    output = "l_" + language + ":";
 
                                     // Write data to file.
                                     sw.Write(output);
