@@ -47,10 +47,9 @@ namespace AetherialModEditor
         public void PerformRulerHistoryClearing()
         {
             string rootPath = GetRootFolderPath();
-            // Reset for every file, so a block still open at the end of one file does not carry
-            // into the next.
-            bool inRulerBlock = false;
-            // Braces opened and not yet closed in the ruler block being skipped.
+            // Braces opened and not yet closed in the ruler block being skipped; lines are skipped
+            // while it is above 0. Reset for every file, so a block still open at the end of one
+            // file does not carry into the next.
             int depth = 0;
 
             // Run main bit of program
@@ -63,13 +62,13 @@ namespace AetherialModEditor
                 {
                     string[] allLines = System.IO.File.ReadAllLines(file_path);
                     string[] path_parts = file_path.Split('\\', '/');
-                    inRulerBlock = false;
+                    depth = 0;
 
                     using (StreamWriter sw = System.IO.File.CreateText(rootPath + "#CDev\\RHG\\output\\" + path_parts[path_parts.Length - 1]))
                     {
                         for (int i = 0; i < allLines.Length; i++)
                         {
-                            if (!inRulerBlock)
+                            if (depth <= 0)
                             {
                                 // Substring matches. A line that contains any of these openers
                                 // is not written, and starts skipping when it leaves the block
@@ -82,7 +81,6 @@ namespace AetherialModEditor
                                 {
                                     // Start of a ruler block, don't write it
                                     depth = BraceBalance(allLines[i]);
-                                    inRulerBlock = depth > 0;
                                 }
                             }
                             else
@@ -90,11 +88,6 @@ namespace AetherialModEditor
                                 // The block ends at the line that closes its last open brace, and
                                 // that line is dropped as well. Nested blocks are skipped whole.
                                 depth += BraceBalance(allLines[i]);
-                                if (depth <= 0)
-                                {
-                                    // The ruler block has ended
-                                    inRulerBlock = false;
-                                }
                             }
                         }
                     }
