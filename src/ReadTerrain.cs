@@ -266,7 +266,6 @@ namespace AetherialModEditor
                 File.AppendAllText(rootLocation + "\\#CDev\\logs\\error.log", "[" + DateTime.Now.ToString("h:mm:ss") + "] " + ex + Environment.NewLine); //appends your text to the file, or creates the file if it doesn't exist
             }
 
-            bool foundInData = false;
             // This read is outside any try. A missing provloc.data throws out of the method, and
             // the exception reaches the click handler.
             string[] provLocLines = System.IO.File.ReadAllLines(rootLocation + "\\#CDev\\data\\provloc.data");
@@ -305,7 +304,7 @@ namespace AetherialModEditor
                                                     if (p != "")
                                                     {
                                                         string name = "x";
-                                                        foundInData = false;
+                                                        bool foundInData = false;
                                                         // Every province re-reads every entry file. On a
                                                         // duplicate, the last file listed wins.
                                                         foreach (string data in categoryFiles)
@@ -320,9 +319,6 @@ namespace AetherialModEditor
                                                                 }
                                                             }
                                                         }
-                                                        // foundInData is reset for every province, so a
-                                                        // province in an entry file with no PROV line
-                                                        // leaves nothing to the next one.
                                                         if (foundInData)
                                                         {
                                                             foreach (string line in provLocLines)
@@ -338,7 +334,6 @@ namespace AetherialModEditor
                                                                     string[] line3 = line.Split('"');
                                                                     //prov - col/tor - name
                                                                     file.WriteLine(p.Trim() + ";" + name.Substring(0, name.Length - 5) + ";" + line3[1]);
-                                                                    foundInData = false;
                                                                     break;
                                                                 }
                                                             }
